@@ -1,0 +1,15 @@
+using Microsoft.VisualBasic.Activities;
+using System.Activities;
+using System.Timers;
+using System.Xaml;
+
+namespace WFExtended
+{
+    /// <summary>
+    /// Holds no state or behavior; the constructor is empty.
+    /// </summary>
+    class EntryPoint
+    {
+        public EntryPoint() { }
+    }
+}

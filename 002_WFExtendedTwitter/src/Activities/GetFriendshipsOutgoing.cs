@@ -1,0 +1,51 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Activities;
+using Microsoft.CSharp.Activities;
+using WFExtended.Twitter.Activities.Designers;
+using WFExtended.Twitter.Security;
+using WFExtended.Twitter.Data;
+using WFExtended.Twitter.Channel;
+using System.Security.Permissions;
+namespace WFExtended.Twitter.Activities
+{
+	/// <summary>
+	/// Activity that lists the IDs of protected accounts the authenticating account has asked to
+	/// follow. It takes no user argument.
+	/// </summary>
+	[DesignerAttribute(typeof(RelationshipDesigner))]
+	[ToolboxBitmap(typeof(EntryPoint), "Resources.RelationshipToolbox.bmp")]
+	[Description("Returns a collection of numeric IDs for every protected user for whom the authenticating user has a pending follow request.")]
+	public class GetFriendshipsOutgoing : TwitterOperationInvoker<IdsList>
+	{
+		public GetFriendshipsOutgoing()
+			: base("GetFriendshipsOutgoing")
+		{
+			// -1 requests the first page of outgoing requests.
+			Cursor = new InArgument<long>(new CSharpValue<long>("-1"));
+		}
+		[Browsable(true)]
+		[Category("Properties")]
+		[RequiredArgument]
+		[Description("Causes the results to be broken into pages of no more than 20 records at a time.")]
+		public InArgument<long> Cursor { get; set; }
+
+		protected override void CacheMetadata(NativeActivityMetadata metadata)
+		{
+			RuntimeArgument arg_source = new RuntimeArgument("Cursor", typeof(long), ArgumentDirection.In, true);
+			metadata.Bind(Cursor, arg_source);
+			metadata.AddArgument(arg_source);
+
+			base.CacheMetadata(metadata);
+		}
+
+		protected override void Execute(NativeActivityContext context)
+		{
+			// Cleared so that only this run's cursor is sent.
+			Parameters.Clear();
+			Parameters.Add("cursor", Cursor);
+
+			base.Execute(context);
+		}
+	}
+}
