@@ -1,4 +1,3 @@
-using Microsoft.VisualBasic.Activities;
 using System.Activities;
 using System.Timers;
 using System.Xaml;

@@ -6,15 +6,11 @@ using System.Linq;
 using System.Linq.Expressions;
 using WFExtended.Activities.Designers;
 using WFExtended.Framework.Constraints;
-using WFExtended.Framework.Expressions;
-using WFExtended.Framework.Presentation;
 using WFExtended.Framework.ServiceModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Activities.Validation;
 using System.Activities.Presentation.PropertyEditing;
-using WFExtended.Framework.Presentation.Workflow.Design;
-using WFExtended.Framework.Presentation.Activities;
 
 namespace WFExtended.Activities
 {

@@ -2,7 +2,6 @@ using System;
 using System.Activities;
 using System.Collections.Generic;
 using System.Linq;
-using WFExtended.Framework.Presentation;
 using WFExtended.Framework.ServiceModel;
 using WFExtended.Activities.Designers;
 using System.Drawing;

@@ -1,6 +1,8 @@
 namespace WFExtended.Framework.ServiceModel
 {
     using System;
+    using System.Reflection;
+    using System.Runtime.ExceptionServices;
     using System.Runtime.Serialization;
     using System.ServiceModel;
     using System.ServiceModel.Description;
@@ -57,7 +59,16 @@ namespace WFExtended.Framework.ServiceModel
 
             // Reading Client here may open a new factory; parameters must match the operation's
             // signature in count and type.
-            var result = method.Invoke(this.Client, parameters);
+            object result = null;
+            try
+            {
+                result = method.Invoke(this.Client, parameters);
+            }
+            catch (TargetInvocationException invocationException)
+            {
+                // The operation's own exception goes on unwrapped, so a workflow's Catch sees it.
+                ExceptionDispatchInfo.Capture(invocationException.InnerException).Throw();
+            }
 
             return result;
         }
