@@ -1,5 +1,8 @@
 using System;
 using System.Net;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using WFExtended.Framework.ServiceModel;
 
 namespace WFExtended.Twitter
@@ -7,7 +10,7 @@ namespace WFExtended.Twitter
     /// <summary>
     /// Turns HTTP failures from service calls into typed exceptions by throwing from OnError.
     /// </summary>
-    public class TwitterExceptionObserver : IServiceErrorObserver
+    public class TwitterExceptionObserver : IServiceErrorObserver, IEndpointBehavior
     {
         public void OnError(Exception exception)
         {
@@ -49,5 +52,20 @@ namespace WFExtended.Twitter
             }
 
         }
+
+        #region IEndpointBehavior
+
+        // Nothing to apply: the observer rides on the endpoint only so that the channel factory
+        // finds it among the endpoint behaviors.
+
+        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }
+
+        public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime) { }
+
+        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher) { }
+
+        public void Validate(ServiceEndpoint endpoint) { }
+
+        #endregion
     }
 }

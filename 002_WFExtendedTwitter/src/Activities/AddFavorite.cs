@@ -6,7 +6,6 @@ using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Framework.Constraints;
 using System.Activities.Validation;
 using WFExtended.Activities.Designers;
-using WFExtended.Twitter.Properties;
 
 namespace WFExtended.Twitter.Activities
 {

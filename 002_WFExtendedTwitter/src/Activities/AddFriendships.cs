@@ -2,7 +2,6 @@ using System.Activities;
 using System.ComponentModel;
 using System.Windows.Markup;
 using System.Drawing;
-using WFExtended.Twitter.Properties;
 using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Framework.Constraints;
 

@@ -7,7 +7,6 @@ using WFExtended.Framework;
 using System.Activities.Validation;
 
 using WFExtended.Twitter.Activities.Designers;
-using WFExtended.Twitter.Properties;
 using WFExtended.Activities.Designers;
 using System.Drawing;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Markup;
 using System.Drawing;
 using WFExtended.Twitter.Activities.Designers;
-using WFExtended.Twitter.Properties;
 using WFExtended.Activities.Designers;
 using WFExtended.Framework;
 using WFExtended.Framework.Constraints;

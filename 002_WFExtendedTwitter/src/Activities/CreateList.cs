@@ -1,7 +1,6 @@
 using System.Activities;
 using System.Collections.Generic;
 using System.ComponentModel;
-using WFExtended.Twitter.Properties;
 using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Framework.Constraints;
 using System.Activities.Validation;

@@ -2,7 +2,6 @@ using System.Activities;
 using System.ComponentModel;
 using System.Windows.Markup;
 using WFExtended.Twitter.Activities.Designers;
-using WFExtended.Twitter.Properties;
 using WFExtended.Framework.Constraints;
 using System.Activities.Validation;
 using System.Drawing;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Markup;
 using  System.Drawing;
-using WFExtended.Twitter.Properties;
 using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Framework.Constraints;
 using System.Activities.Validation;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Markup;
 using WFExtended.Framework;
 using WFExtended.Twitter.Activities.Designers;
-using WFExtended.Twitter.Properties;
 using WFExtended.Framework.Constraints;
 using System.Activities.Validation;
 namespace WFExtended.Twitter.Activities

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Markup;
 
 using WFExtended.Twitter.Activities.Designers;
-using WFExtended.Twitter.Properties;
 using WFExtended.Framework;
 using WFExtended.Framework.Constraints;
 

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using Microsoft.CSharp.Activities;
-using WFExtended.ActivityDesigners;
-using WFExtended.Tools;
 using WFExtended.Twitter.Activities.Designers;
 
 namespace WFExtended.Twitter.Activities

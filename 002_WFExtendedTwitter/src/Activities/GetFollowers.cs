@@ -5,7 +5,6 @@ using System.Security.Permissions;
 using Microsoft.CSharp.Activities;
 using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Twitter.Security;
-using WFExtended.Twitter.Data;
 using WFExtended.Twitter.Channel;
 
 namespace WFExtended.Twitter.Activities

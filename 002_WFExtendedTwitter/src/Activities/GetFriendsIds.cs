@@ -4,7 +4,6 @@ using System.Activities;
 using Microsoft.CSharp.Activities;
 using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Twitter.Security;
-using WFExtended.Twitter.Data;
 using WFExtended.Twitter.Channel;
 using System.Security.Permissions;
 namespace WFExtended.Twitter.Activities

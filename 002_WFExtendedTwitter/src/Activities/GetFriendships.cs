@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Activities;
 using WFExtended.Twitter.Activities.Designers;
 using WFExtended.Twitter.Security;
-using WFExtended.Twitter.Data;
 using WFExtended.Twitter.Channel;
 using System.Security.Permissions;
 namespace WFExtended.Twitter.Activities

@@ -8,7 +8,6 @@ using System.ServiceModel;
 using WFExtended.Framework;
 using System.ServiceModel.Web;
 using System.Runtime.Serialization.Json;
-using WFExtended.Twitter.Resources;
 using System.Windows;
 
 namespace WFExtended.Twitter.Activities

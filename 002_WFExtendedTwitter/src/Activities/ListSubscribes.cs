@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using WFExtended.ObjectModel;
 using System.Dynamic;
 using System.Runtime.Serialization.Json;
 using System.ComponentModel.Design;

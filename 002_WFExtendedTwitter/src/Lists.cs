@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace WFExtended.Twitter
+{
+    /// <summary>
+    /// One page of lists. A cursor of -1 asks for the first page and 0 means there is no more.
+    /// </summary>
+    [DataContract]
+    public class Lists
+    {
+        [DataMember(Name = "lists")]
+        public List<List> Items { get; set; }
+
+        [DataMember(Name = "next_cursor")]
+        public long NextCursor { get; set; }
+
+        [DataMember(Name = "previous_cursor")]
+        public long PreviousCursor { get; set; }
+    }
+}
