@@ -129,9 +129,9 @@ namespace WFExtended.Twitter.Activities
             metadata.Bind(this.Query, queryArgument);
             metadata.AddArgument(queryArgument);
 
-            // Must be declared here even though only Execute fills it, because calling Set on an
+            // Must be declared here, though not required as only Execute fills it, because calling Set on an
             // undeclared argument fails at run time.
-            RuntimeArgument resultTypeArgument = new RuntimeArgument("ResultTypeArgument", typeof(string), ArgumentDirection.In, true);
+            RuntimeArgument resultTypeArgument = new RuntimeArgument("ResultTypeArgument", typeof(string), ArgumentDirection.In, false);
             metadata.Bind(this.ResultTypeArgument, resultTypeArgument);
             metadata.AddArgument(resultTypeArgument);
 
