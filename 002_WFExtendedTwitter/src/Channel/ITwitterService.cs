@@ -9,7 +9,8 @@ namespace WFExtended.Twitter.Channel
     /// The Twitter REST API v1.1 operations the activities call, by name. Each operation takes the
     /// parameters its activity adds to Parameters, with the same names, order and types; the
     /// UriTemplates are relative to the proxy's base address. A null string is left out of the
-    /// query.
+    /// query; Mono's UriTemplate then drops the '?' too when it is the first one, so a query
+    /// starts with a value that is never null.
     /// </summary>
     [ServiceContract]
     public interface ITwitterService
@@ -25,7 +26,7 @@ namespace WFExtended.Twitter.Channel
         List<Status> GetRecentMentions(int count, string sinceID, string maxID, bool trimUser, bool contributorDetails, bool includeEntities);
 
         [OperationContract]
-        [WebGet(UriTemplate = "statuses/user_timeline.json?user_id={userID}&screen_name={username}&count={count}&since_id={sinceID}&max_id={maxID}&trim_user={trimUser}&exclude_replies={excludeReplies}&contributor_details={contributorDetails}&include_rts={includeRts}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "statuses/user_timeline.json?count={count}&user_id={userID}&screen_name={username}&since_id={sinceID}&max_id={maxID}&trim_user={trimUser}&exclude_replies={excludeReplies}&contributor_details={contributorDetails}&include_rts={includeRts}", ResponseFormat = WebMessageFormat.Json)]
         List<Status> GetRecentTweets(string userID, string username, int count, string sinceID, string maxID, bool trimUser, bool excludeReplies, bool contributorDetails, bool includeRts);
 
         [OperationContract]
@@ -77,11 +78,11 @@ namespace WFExtended.Twitter.Channel
         #region Direct Messages
 
         [OperationContract]
-        [WebGet(UriTemplate = "direct_messages.json?since_id={sinceID}&max_id={maxID}&count={count}&include_entities={includeEntities}&skip_status={skipStatus}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "direct_messages.json?count={count}&since_id={sinceID}&max_id={maxID}&include_entities={includeEntities}&skip_status={skipStatus}", ResponseFormat = WebMessageFormat.Json)]
         List<DirectMessage> GetDirectMessagesWithOptions(string sinceID, string maxID, int count, bool includeEntities, bool skipStatus);
 
         [OperationContract]
-        [WebGet(UriTemplate = "direct_messages/sent.json?since_id={sinceID}&max_id={maxID}&count={count}&include_entities={includeEntities}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "direct_messages/sent.json?count={count}&since_id={sinceID}&max_id={maxID}&include_entities={includeEntities}", ResponseFormat = WebMessageFormat.Json)]
         List<DirectMessage> GetDirectMessagesSentWithOptions(string sinceID, string maxID, int count, bool includeEntities);
 
         #endregion
@@ -89,7 +90,7 @@ namespace WFExtended.Twitter.Channel
         #region Friends & Followers
 
         [OperationContract]
-        [WebGet(UriTemplate = "friends/list.json?user_id={userID}&screen_name={username}&cursor={cursor}&skip_status={skipStatus}&include_user_entities={includeUserEntities}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "friends/list.json?cursor={cursor}&user_id={userID}&screen_name={username}&skip_status={skipStatus}&include_user_entities={includeUserEntities}", ResponseFormat = WebMessageFormat.Json)]
         UserList GetFriends(string userID, string username, long cursor, bool skipStatus, bool includeUserEntities);
 
         [OperationContract]
@@ -97,7 +98,7 @@ namespace WFExtended.Twitter.Channel
         IdsList GetFriendsIds(string username, long cursor, int count);
 
         [OperationContract]
-        [WebGet(UriTemplate = "followers/list.json?user_id={userID}&screen_name={username}&cursor={cursor}&skip_status={skipStatus}&include_user_entities={includeUserEntities}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "followers/list.json?cursor={cursor}&user_id={userID}&screen_name={username}&skip_status={skipStatus}&include_user_entities={includeUserEntities}", ResponseFormat = WebMessageFormat.Json)]
         UserList GetFollowers(string userID, string username, long cursor, bool skipStatus, bool includeUserEntities);
 
         [OperationContract]
@@ -193,7 +194,7 @@ namespace WFExtended.Twitter.Channel
         #region Favorites
 
         [OperationContract]
-        [WebGet(UriTemplate = "favorites/list.json?user_id={userID}&screen_name={username}&count={count}&since_id={sinceID}&max_id={maxID}&include_entities={includeEntities}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "favorites/list.json?count={count}&user_id={userID}&screen_name={username}&since_id={sinceID}&max_id={maxID}&include_entities={includeEntities}", ResponseFormat = WebMessageFormat.Json)]
         List<Status> GetFavorites(string userID, string username, int count, string sinceID, string maxID, bool includeEntities);
 
         [OperationContract]
