@@ -30,17 +30,17 @@ namespace WFExtended.Tests
         [Fact]
         public void RateLimitFailsWithoutAutoRetryAndWaitsWithIt()
         {
-            using (var twitter = new TwitterWorkflow(rateLimit: 1, rateWindowSeconds: 1))
+            using (var twitter = new TwitterWorkflow(rateLimit: 1, rateWindowSeconds: 3))
             {
                 var noRetry = new TwitterExtension { EnableRateLimitAutoRetry = false };
                 var limited = Assert.Throws<RateLimitException>(() => twitter.Run("alice_dev", noRetry, new GetLanguages(), new GetLanguages()));
                 Assert.Equal("/1.1/help/languages.json", limited.Resource);
 
-                var retry = new TwitterExtension { EnableRateLimitAutoRetry = true, RateLimitAutoRetryDelay = TimeSpan.FromSeconds(1.5) };
+                var retry = new TwitterExtension { EnableRateLimitAutoRetry = true, RateLimitAutoRetryDelay = TimeSpan.FromSeconds(3.5) };
                 var languages = new Box<List<Language>>();
                 var clock = Stopwatch.StartNew();
                 twitter.Run("alice_dev", retry, new GetLanguages(), new GetLanguages { Result = TwitterWorkflow.Into(languages) });
-                Assert.True(clock.Elapsed >= TimeSpan.FromSeconds(1.5), "the call waited " + clock.Elapsed);
+                Assert.True(clock.Elapsed >= TimeSpan.FromSeconds(3.5), "the call waited " + clock.Elapsed);
                 Assert.Equal(5, languages.Value.Count);
             }
         }
