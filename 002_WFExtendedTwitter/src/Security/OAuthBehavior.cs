@@ -10,17 +10,11 @@ namespace WFExtended.Twitter.Security
     /// </summary>
     public class OAuthBehavior : IEndpointBehavior
     {
-        private readonly string _consumerKey;
-        private readonly string _consumerSecret;
-        private readonly string _accessToken;
-        private readonly string _accessTokenSecret;
+        private readonly OAuthMessageInspector _inspector;
 
         public OAuthBehavior(string consumerKey, string consumerSecret, string accessToken, string accessTokenSecret)
         {
-            _consumerKey = consumerKey;
-            _consumerSecret = consumerSecret;
-            _accessToken = accessToken;
-            _accessTokenSecret = accessTokenSecret;
+            _inspector = new OAuthMessageInspector(consumerKey, consumerSecret, accessToken, accessTokenSecret);
         }
 
         public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
@@ -29,7 +23,7 @@ namespace WFExtended.Twitter.Security
 
         public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
         {
-            clientRuntime.MessageInspectors.Add(new OAuthMessageInspector(_consumerKey, _consumerSecret, _accessToken, _accessTokenSecret));
+            clientRuntime.MessageInspectors.Add(_inspector);
         }
 
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
