@@ -13,6 +13,9 @@ namespace WFExtended.Tests
         [OperationContract, WebGet(UriTemplate = "add?a={a}&b={b}")]
         int Add(int a, int b);
 
+        [OperationContract]
+        int Subtract(int a, int b);
+
         [OperationContract, WebGet(UriTemplate = "echo?text={text}")]
         string Echo(string text);
 
@@ -23,6 +26,7 @@ namespace WFExtended.Tests
     public class Calculator : ICalculator
     {
         public int Add(int a, int b) { return a + b; }
+        public int Subtract(int a, int b) { return a - b; }
         public string Echo(string text) { return "echo:" + text; }
         public void Fail(string reason) { throw new FaultException<string>(reason, reason); }
     }

@@ -54,12 +54,13 @@ namespace WFExtended.Tests
         {
             using (var host = new CalculatorHost())
             {
-                var sum = new Box<int>();
+                var difference = new Box<int>();
                 var echo = new Box<string>();
+                // Parameters reach the operation by name, whatever their order.
                 WorkflowInvoker.Invoke(Proxy(host.Address,
-                    Invoker<int>("Add", ctx => sum.Value, Param("a", 2), Param("b", 40)),
+                    Invoker<int>("Subtract", ctx => difference.Value, Param("b", 2), Param("a", 44)),
                     Invoker<string>("Echo", ctx => echo.Value, Param("text", "hello"))));
-                Assert.Equal(42, sum.Value);
+                Assert.Equal(42, difference.Value);
                 Assert.Equal("echo:hello", echo.Value);
 
                 var fault = Assert.Throws<FaultException<string>>(() => WorkflowInvoker.Invoke(Proxy(host.Address,
@@ -80,9 +81,14 @@ namespace WFExtended.Tests
             var outside = Validate(Invoker<int>("Add", ctx => new Box<int>().Value, Param("a", 1), Param("b", 2)));
             Assert.Contains(outside, e => e.PropertyName == "Proxy" && e.Message == "WcfOperationInvoker`1 must be inside activity of Type IWcfProxyActivity");
 
-            var unknown = Validate(Proxy(address, Invoker<int>("Multiply", ctx => new Box<int>().Value)));
+            var invoker = Invoker<int>("Multiply", ctx => new Box<int>().Value, Param("a", 1), Param("b", 2));
+            var workflow = Proxy(address, invoker);
+            var unknown = Validate(workflow);
             Assert.Equal("There is no Operation Contract Multiply", Assert.Single(unknown).Message);
             Assert.Equal("Operation", unknown[0].PropertyName);
+            // A corrected name is no longer reported on the next pass.
+            invoker.OperationName = "Add";
+            Assert.Empty(Validate(workflow));
 
             var missing = Validate(Proxy(address, Invoker<int>("Add", ctx => new Box<int>().Value, Param("a", 1))));
             Assert.Equal("You must define the parameter b with System.Int32 Type", Assert.Single(missing).Message);

@@ -118,9 +118,14 @@ namespace WFExtended.Activities
             metadata.AddArgument(proxyArg);
 
             // The operation check is built from OperationName and Parameters as they are now, so
-            // it follows edits made after construction; each pass adds another copy to
-            // Constraints.
-            foreach (var constraint in GetCacheConstraints())
+            // it follows edits made after construction; each pass replaces the copies the previous
+            // pass added.
+            foreach (var constraint in _cacheConstraints)
+            {
+                this.Constraints.Remove(constraint);
+            }
+            _cacheConstraints = GetCacheConstraints();
+            foreach (var constraint in _cacheConstraints)
             {
                 this.Constraints.Add(constraint);
             }
@@ -157,8 +162,8 @@ namespace WFExtended.Activities
                 Result = new DelegateOutArgument<TResult>()
             };
 
-            // Argument1 carries the proxy, Argument2 the parameter values in the dictionary's
-            // order, and the operation name is fixed when the invoker is built.
+            // Argument1 carries the proxy, Argument2 the parameter values in the order of the
+            // operation's parameters, and the operation name is fixed when the invoker is built.
             var operation = new InvokeMethod()
             { 
                 MethodName="CallOperation",
@@ -231,16 +236,17 @@ namespace WFExtended.Activities
             };
         }
         /// <summary>
-        /// Parameter values are read in dictionary order and passed as one array; the result is
-        /// written back in OnInvokeComplete.
+        /// Parameter values are looked up by name in the order of the operation's own parameters
+        /// and passed as one array; the result is written back in OnInvokeComplete.
         /// </summary>
         protected override void Execute(NativeActivityContext context)
         {
             var proxy = Proxy.Get(context);
+            var operation = ServiceModelHelper.GetOperation(proxy.ProxyType, OperationName);
             try
             {
                 context.ScheduleFunc(_invokerActivity, proxy
-                    , Parameters.Select(KV => KV.Value.Get(context)).ToArray()
+                    , operation.Item1.GetParameters().Select(parameter => Parameters[parameter.Name].Get(context)).ToArray()
                     , OnInvokeComplete);
             }
             catch(Exception faulted)
@@ -254,6 +260,8 @@ namespace WFExtended.Activities
         }
 
         private ActivityFunc<AWcfProxy, object[], TResult> _invokerActivity;
+
+        private Constraint[] _cacheConstraints = new Constraint[0];
 
         private void OnInvokeComplete(NativeActivityContext context, ActivityInstance completedInstance,TResult result)
         {
