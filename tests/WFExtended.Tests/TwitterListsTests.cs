@@ -21,9 +21,9 @@ namespace WFExtended.Tests
             using (var twitter = new TwitterWorkflow())
             {
                 var created = new Box<List>();
-                twitter.Run("alice_dev", new CreateList { Name = "Builders", Description = "They ship", Result = TwitterWorkflow.Into(created) });
+                twitter.Run("alice_dev", new CreateList { Name = "Builders " + TwitterWorkflow.ReservedCharacters, Description = "They ship " + TwitterWorkflow.ReservedCharacters, Result = TwitterWorkflow.Into(created) });
                 long id = created.Value.ID;
-                Assert.Equal("@alice_dev/builders", created.Value.FullName);
+                Assert.Equal("@alice_dev/builders-tag-more-c-100", created.Value.FullName);
                 Assert.Equal("public", created.Value.Mode);
 
                 var shown = new Box<List>();
@@ -39,7 +39,7 @@ namespace WFExtended.Tests
                     new GetTweetsFromList { ListID = id, Result = TwitterWorkflow.Into(tweets) },
                     new GetListsOwned { Username = "alice_dev", Result = TwitterWorkflow.Into(owned) });
                 Assert.Equal(2, shown.Value.MemberCount);
-                Assert.Equal("They ship", shown.Value.Description);
+                Assert.Equal("They ship " + TwitterWorkflow.ReservedCharacters, shown.Value.Description);
                 Assert.Equal(new[] { "bob_builds", "dave_news" }, Names(members.Value.Users));
                 Assert.Equal("dave_news", member.Value.ScreenName);
                 Assert.Equal(new[] { "dave_news", "bob_builds" }, Names(tweets.Value.Select(s => s.User)));
@@ -56,7 +56,7 @@ namespace WFExtended.Tests
                     new GetMembersList { ListID = id, Result = TwitterWorkflow.Into(left) },
                     new DeleteList { ListID = id, Result = TwitterWorkflow.Into(deleted) });
                 Assert.Equal(new[] { "bob_builds" }, Names(left.Value.Users));
-                Assert.Equal("Builders", deleted.Value.Name);
+                Assert.Equal("Builders " + TwitterWorkflow.ReservedCharacters, deleted.Value.Name);
                 Assert.Throws<NotFoundException>(() => twitter.Run("alice_dev", new GetList { ListID = id }));
             }
         }

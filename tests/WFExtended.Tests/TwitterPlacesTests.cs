@@ -19,9 +19,9 @@ namespace WFExtended.Tests
                 var added = new Box<SavedSearch>();
                 var listed = new Box<List<SavedSearch>>();
                 twitter.Run("alice_dev",
-                    new AddSavedSearch { Query = "workflow designer", Result = TwitterWorkflow.Into(added) },
+                    new AddSavedSearch { Query = TwitterWorkflow.ReservedCharacters, Result = TwitterWorkflow.Into(added) },
                     new GetSavedSearchesList { Result = TwitterWorkflow.Into(listed) });
-                Assert.Equal(new[] { "#wf4", "workflow designer" }, listed.Value.Select(s => s.Query));
+                Assert.Equal(new[] { "#wf4", TwitterWorkflow.ReservedCharacters }, listed.Value.Select(s => s.Query));
 
                 var read = new Box<SavedSearch>();
                 var deleted = new Box<SavedSearch>();
@@ -30,7 +30,7 @@ namespace WFExtended.Tests
                     new GetSavedSearch { ID = added.Value.IDString, Result = TwitterWorkflow.Into(read) },
                     new DeleteSavedSearch { ID = added.Value.IDString, Result = TwitterWorkflow.Into(deleted) },
                     new GetSavedSearchesList { Result = TwitterWorkflow.Into(left) });
-                Assert.Equal("workflow designer", read.Value.Query);
+                Assert.Equal(TwitterWorkflow.ReservedCharacters, read.Value.Query);
                 Assert.Equal(added.Value.ID, deleted.Value.ID);
                 Assert.Equal(700000001, Assert.Single(left.Value).ID);
 
@@ -82,13 +82,15 @@ namespace WFExtended.Tests
                 var closest = new Box<List<TrendLocation>>();
                 var trends = new Box<List<TrendsResult>>();
                 twitter.Run("alice_dev",
+                    new SendTweet { Text = "Quokka bulletin #lanternfish" },
+                    new SendTweet { Text = "#lanternfish & C++ 100% sighted" },
                     new GetTrendLocations { Result = TwitterWorkflow.Into(available) },
                     new GetTrendLocations { Latitude = "51.5", Longitude = "-0.1", Result = TwitterWorkflow.Into(closest) },
                     new GetTrendsList { WOEID = 44418, Result = TwitterWorkflow.Into(trends) });
                 Assert.Equal(new[] { 1, 23424977, 2487956, 44418, 615702 }, available.Value.Select(l => l.WOEID));
                 Assert.Equal("London", Assert.Single(closest.Value).Name);
                 var result = Assert.Single(trends.Value);
-                Assert.Equal("#wf4", Assert.Single(result.Trends).Name);
+                Assert.Equal(new[] { "#wf4", "#lanternfish" }, result.Trends.Select(t => t.Name));
                 Assert.Equal(44418, Assert.Single(result.Locations).WOEID);
             }
         }

@@ -19,19 +19,20 @@ namespace WFExtended.Tests
                 var reply = new Box<Status>();
                 var read = new Box<Status>();
                 var embed = new Box<StatusoEmbed>();
-                twitter.Run("alice_dev", new SendTweet { Text = "hello from a workflow", Result = TwitterWorkflow.Into(sent) });
+                const string text = "hello from a workflow " + TwitterWorkflow.ReservedCharacters;
+                twitter.Run("alice_dev", new SendTweet { Text = text, Result = TwitterWorkflow.Into(sent) });
                 twitter.Run("bob_builds",
                     new SendTweet { Text = "hello back", InReplyToStatusID = sent.Value.IDString, Result = TwitterWorkflow.Into(reply) },
                     new GetTweet { ID = sent.Value.IDString, Result = TwitterWorkflow.Into(read) },
                     new GetTweetoEmbed { ID = sent.Value.IDString, Result = TwitterWorkflow.Into(embed) });
 
-                Assert.Equal("hello from a workflow", sent.Value.Text);
+                Assert.Equal(text, sent.Value.Text);
                 Assert.Equal("alice_dev", sent.Value.User.ScreenName);
                 Assert.Equal(sent.Value.IDString, reply.Value.InReplyToStatusIDString);
                 Assert.Equal("alice_dev", reply.Value.InReplyToScreenName);
                 Assert.Equal("bob_builds", reply.Value.User.ScreenName);
                 Assert.Equal(sent.Value.ID, read.Value.ID);
-                Assert.Equal("hello from a workflow", read.Value.Text);
+                Assert.Equal(text, read.Value.Text);
                 Assert.Contains("hello from a workflow", embed.Value.Html);
                 Assert.Equal("Alice Martin", embed.Value.AuthorName);
             }
@@ -110,8 +111,8 @@ namespace WFExtended.Tests
                 var found = new Box<SearchTweetsResult>();
                 var before = new Box<SearchTweetsResult>();
                 twitter.Run("alice_dev",
-                    new SearchTweets { Query = "wf4", Result = TwitterWorkflow.Into(found) },
-                    new SearchTweets { Query = "wf4", Until = new DateTime(2013, 9, 1), Result = TwitterWorkflow.Into(before) });
+                    new SearchTweets { Query = "#wf4", Result = TwitterWorkflow.Into(found) },
+                    new SearchTweets { Query = "#wf4", Until = new DateTime(2013, 9, 1), Result = TwitterWorkflow.Into(before) });
                 var ids = found.Value.Statuses.Select(s => s.IDString).ToList();
                 Assert.Contains("400000000000000001", ids);
                 Assert.Contains("400000000000000002", ids);

@@ -14,6 +14,11 @@ namespace WFExtended.Tests
     /// </summary>
     public sealed class TwitterWorkflow : IDisposable
     {
+        /// <summary>
+        /// Characters that an address reserves, put into texts that must arrive whole.
+        /// </summary>
+        public const string ReservedCharacters = "#tag & more + C++ 100%";
+
         public TwitterWorkflow(int rateLimit = 180, int rateWindowSeconds = 900)
         {
             Server = new TwitterApiServer(0, rateLimit, rateWindowSeconds);

@@ -132,8 +132,10 @@ namespace WFExtended.Twitter.Activities
                 binding,
                 new EndpointAddress(baseAddress));
 
-            // TweetWithMediaBehavior wraps a formatter of the WebHttpBehavior, so it comes after it.
+            // TweetWithMediaBehavior and UriEscapingBehavior wrap formatters of the WebHttpBehavior,
+            // so they come after it.
             serviceEndpoint.EndpointBehaviors.Add(new WebHttpBehavior());
+            serviceEndpoint.EndpointBehaviors.Add(new UriEscapingBehavior());
             serviceEndpoint.EndpointBehaviors.Add(new TweetWithMediaBehavior());
             serviceEndpoint.EndpointBehaviors.Add(new OAuthBehavior(ConsumerKey.Get(context), ConsumerSecret.Get(context), AccessToken.Get(context), AccessTokenSecret.Get(context)));
             serviceEndpoint.EndpointBehaviors.Add(new TwitterExceptionObserver());
