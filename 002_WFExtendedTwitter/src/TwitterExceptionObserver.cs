@@ -55,7 +55,7 @@ namespace WFExtended.Twitter
 
         #region IEndpointBehavior
 
-        // Nothing to apply: the observer rides on the endpoint only so that the channel factory
+        // Nothing to apply: the observer rides on the endpoint only so that RetryChannelProxy
         // finds it among the endpoint behaviors.
 
         public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }

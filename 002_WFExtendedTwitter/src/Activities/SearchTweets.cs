@@ -129,8 +129,8 @@ namespace WFExtended.Twitter.Activities
             metadata.Bind(this.Query, queryArgument);
             metadata.AddArgument(queryArgument);
 
-            // Must be declared here, though not required as only Execute fills it, because calling Set on an
-            // undeclared argument fails at run time.
+            // Must be declared here, though not required as only Execute fills it, because calling
+            // Set on an undeclared argument fails at run time.
             RuntimeArgument resultTypeArgument = new RuntimeArgument("ResultTypeArgument", typeof(string), ArgumentDirection.In, false);
             metadata.Bind(this.ResultTypeArgument, resultTypeArgument);
             metadata.AddArgument(resultTypeArgument);

@@ -6,6 +6,9 @@ namespace WFExtended.Framework.ServiceModel
     using System.Reflection;
     using System.ServiceModel;
 
+    /// <summary>
+    /// Reads service contracts by reflection.
+    /// </summary>
     public static class ServiceModelHelper
     {
         /// <summary>
