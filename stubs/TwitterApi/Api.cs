@@ -204,7 +204,7 @@ internal sealed partial class Api
         if (qi >= 0) call.AddQuery(rawUrl.Substring(qi + 1));
         string ct = (contentType ?? "").ToLowerInvariant();
         if (ct.StartsWith("application/x-www-form-urlencoded")) call.AddQuery(System.Text.Encoding.UTF8.GetString(body));
-        else if (ct.StartsWith("multipart/") || (route.Key == "/statuses/update_with_media" && body.Length > 0)) call.AddMultipart(body, contentType);
+        else if (ct.StartsWith("multipart/")) call.AddMultipart(body, contentType);
 
         var m = authorization == null ? null : TokenRx.Match(authorization);
         if (m == null || !m.Success) throw Err(401, 215, "Bad Authentication data.");

@@ -201,23 +201,14 @@ internal sealed class Call
 
     static string Decode(string s) => Uri.UnescapeDataString(s.Replace('+', ' '));
 
-    // Reads a multipart/form-data body; the boundary comes from the content type or the body's first line.
+    // Reads a multipart/form-data body; the boundary comes from the content type.
     public void AddMultipart(byte[] body, string contentType)
     {
-        // Mono's WCF client sends a Stream argument as a serialized MemoryStream: XML holding its _buffer in base64.
-        var xml = Regex.Match(Encoding.UTF8.GetString(body),
-            @"^<MemoryStream.*<_buffer>([^<]*)</_buffer>.*<_length>(\d+)</_length>.*<_origin>(\d+)</_origin>", RegexOptions.Singleline);
-        if (xml.Success)
-        {
-            int origin = int.Parse(xml.Groups[3].Value);
-            body = Convert.FromBase64String(xml.Groups[1].Value).Skip(origin).Take(int.Parse(xml.Groups[2].Value) - origin).ToArray();
-        }
         var latin = Encoding.GetEncoding("ISO-8859-1");
         string s = latin.GetString(body);
-        var m = Regex.Match(contentType ?? "", "boundary=\"?([^\";]+)\"?");
-        string boundary = m.Success ? m.Groups[1].Value : null;
-        if (boundary == null && s.StartsWith("--") && s.IndexOf("\r\n") > 2) boundary = s.Substring(2, s.IndexOf("\r\n") - 2);
-        if (boundary == null) throw Err(400, 44, "The multipart body has no boundary.");
+        var m = Regex.Match(contentType, "boundary=\"?([^\";]+)\"?");
+        if (!m.Success) throw Err(400, 44, "The multipart content type has no boundary.");
+        string boundary = m.Groups[1].Value;
         foreach (string raw in s.Split(new[] { "--" + boundary }, StringSplitOptions.None).Skip(1))
         {
             if (raw.StartsWith("--")) break;
