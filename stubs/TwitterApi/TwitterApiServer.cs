@@ -26,7 +26,7 @@ public sealed class TwitterApiServer : IDisposable
     readonly Thread loop;
     static readonly JavaScriptSerializer Json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
 
-    public TwitterApiServer(int port = 0, int rateLimit = 180, int rateWindowSeconds = 900, string seedPath = null)
+    public TwitterApiServer(int port = 0, int rateLimit = 180, int rateWindowSeconds = 900)
     {
         for (int attempt = 0; ; attempt++)
         {
@@ -37,13 +37,10 @@ public sealed class TwitterApiServer : IDisposable
             catch (Exception e) when (port == 0 && attempt < 5 && (e is HttpListenerException || e is SocketException)) { }
         }
         BaseAddress = new Uri("http://127.0.0.1:" + Port + "/1.1/");
-        api = new Api(ReadSeed(seedPath), BaseAddress.ToString(), rateLimit, TimeSpan.FromSeconds(rateWindowSeconds));
+        api = new Api(ReadSeed(), BaseAddress.ToString(), rateLimit, TimeSpan.FromSeconds(rateWindowSeconds));
         loop = new Thread(Serve) { IsBackground = true, Name = "TwitterApi" };
         loop.Start();
     }
-
-    public static TwitterApiServer Start(int port = 0, int rateLimit = 180, int rateWindowSeconds = 900, string seedPath = null) =>
-        new TwitterApiServer(port, rateLimit, rateWindowSeconds, seedPath);
 
     public int Port { get; private set; }
     public Uri BaseAddress { get; private set; }
@@ -66,14 +63,9 @@ public sealed class TwitterApiServer : IDisposable
         try { return ((IPEndPoint)l.LocalEndpoint).Port; } finally { l.Stop(); }
     }
 
-    static string ReadSeed(string path)
+    // The seed data: seed.json, embedded in the assembly.
+    static string ReadSeed()
     {
-        if (path == null)
-        {
-            string beside = Path.Combine(Path.GetDirectoryName(typeof(TwitterApiServer).Assembly.Location) ?? ".", "seed.json");
-            if (File.Exists(beside)) path = beside;
-        }
-        if (path != null) return File.ReadAllText(path, Encoding.UTF8);
         using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("TwitterApi.seed.json"))
         using (var r = new StreamReader(s, Encoding.UTF8)) return r.ReadToEnd();
     }
@@ -230,22 +222,20 @@ internal sealed class Call
 
 internal static class Program
 {
-    // TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS] [--seed FILE]: prints the base address
+    // TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS]: prints the base address
     // (http://127.0.0.1:N/1.1/) and serves until Enter or until killed.
     static int Main(string[] args)
     {
         int port = 8780, limit = 180, window = 900;
-        string seed = null;
         for (int i = 0; i < args.Length; i += 2)
         {
             string v = i + 1 < args.Length ? args[i + 1] : null;
             if (v != null && args[i] == "--port") port = int.Parse(v);
             else if (v != null && args[i] == "--rate-limit") limit = int.Parse(v);
             else if (v != null && args[i] == "--rate-window") window = int.Parse(v);
-            else if (v != null && args[i] == "--seed") seed = v;
-            else { Console.Error.WriteLine("usage: TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS] [--seed FILE]"); return 2; }
+            else { Console.Error.WriteLine("usage: TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS]"); return 2; }
         }
-        using (var server = new TwitterApiServer(port, limit, window, seed))
+        using (var server = new TwitterApiServer(port, limit, window))
         {
             Console.WriteLine(server.BaseAddress);
             Console.Out.Flush();
