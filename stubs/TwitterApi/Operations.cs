@@ -267,14 +267,7 @@ internal sealed partial class Api
 
     object Oembed(Call c)
     {
-        long id;
-        if (c.Str("id") != null) id = c.NeedLong("id");
-        else
-        {
-            var m = Regex.Match(c.Need("url"), @"/status(?:es)?/(\d+)");
-            id = m.Success ? long.Parse(m.Groups[1].Value) : throw Err(400, 44, "url parameter is invalid.");
-        }
-        var t = Visible(id, c.Me);
+        var t = Visible(c.NeedLong("id"), c.Me);
         var a = User(t.UserId);
         string link = "https://twitter.com/" + a.ScreenName + "/status/" + t.Id, align = (c.Str("align") ?? "none").ToLowerInvariant();
         if (!new[] { "none", "left", "right", "center" }.Contains(align)) throw Err(400, 44, "align parameter is invalid.");
