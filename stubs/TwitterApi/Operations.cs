@@ -302,12 +302,12 @@ internal sealed partial class Api
         return J("statuses", page.Select(t => StatusJson(t, c.Me, false, c.Entities)).ToList(), "search_metadata", meta);
     }
 
-    // Every word of the query is a word of the text (case-insensitive; "wf4" also finds "#wf4"; "from:name" names the author).
+    // Every word of the query is a word of the text (case-insensitive; "wf4" also finds "#wf4").
     bool Matches(Tweet t, string[] words)
     {
         var tokens = new HashSet<string>(Regex.Matches(t.Text.ToLowerInvariant(), @"[@#]?\w+").Cast<Match>()
             .SelectMany(m => new[] { m.Value, m.Value.TrimStart('@', '#') }));
-        return words.All(w => w.StartsWith("from:") ? string.Equals(User(t.UserId).ScreenName, w.Substring(5), StringComparison.OrdinalIgnoreCase) : tokens.Contains(w));
+        return words.All(tokens.Contains);
     }
 
     static readonly HashSet<string> StopWords = new(("the and for with this that from you are was were have has had not but all our out its his her they them "
