@@ -175,7 +175,7 @@ internal sealed partial class Api
         lock (this)
         {
             var reply = new Reply();
-            try { reply.Body = Dispatch(method, rawUrl, authorization, contentType, body, reply); }
+            try { reply.Body = Dispatch(method, rawUrl, authorization, contentType, body); }
             catch (ApiError e) { reply.Status = e.Status; reply.Body = Error(e.Message, e.Code); }
             catch (Exception e) { reply.Status = 500; reply.Body = Error("Internal error: " + e.Message, 131); }
             return reply;
@@ -184,7 +184,7 @@ internal sealed partial class Api
 
     static object Error(string message, int code) { return J("errors", new[] { J("message", message, "code", code) }); }
 
-    object Dispatch(string method, string rawUrl, string authorization, string contentType, byte[] body, Reply reply)
+    object Dispatch(string method, string rawUrl, string authorization, string contentType, byte[] body)
     {
         int qi = rawUrl.IndexOf('?');
         string path = qi < 0 ? rawUrl : rawUrl.Substring(0, qi);
@@ -193,12 +193,8 @@ internal sealed partial class Api
         var matching = routes.Where(r => r.Segments.Length == segs.Length
             && r.Segments.Zip(segs, (p, s) => p.StartsWith(":") ? s.Length > 0 : p == s).All(b => b)).ToList();
         if (matching.Count == 0) throw NoPage;
-        var route = matching.FirstOrDefault(r => r.Method == method.ToUpperInvariant());
-        if (route == null)
-        {
-            reply.Headers["Allow"] = string.Join(", ", matching.Select(r => r.Method));
-            throw Err(405, 34, "This method requires a " + matching[0].Method + ".");
-        }
+        var route = matching.FirstOrDefault(r => r.Method == method.ToUpperInvariant())
+            ?? throw Err(405, 34, "This method requires a " + matching[0].Method + ".");
         var call = new Call();
         for (int i = 0; i < segs.Length; i++) if (route.Segments[i].StartsWith(":")) call.Args.Add(segs[i]);
         if (qi >= 0) call.AddQuery(rawUrl.Substring(qi + 1));
@@ -213,12 +209,8 @@ internal sealed partial class Api
         if (call.Me == null) throw Err(401, 89, "Invalid or expired token.");
 
         var used = Used(call.Token, route.Key, DateTime.UtcNow);
-        bool over = used.Calls >= limit;
-        if (!over) used.Calls++;
-        reply.Headers["x-rate-limit-limit"] = limit.ToString(Inv);
-        reply.Headers["x-rate-limit-remaining"] = (limit - used.Calls).ToString(Inv);
-        reply.Headers["x-rate-limit-reset"] = Epoch(used.Start + window).ToString(Inv);
-        if (over) throw Err(429, 88, "Rate limit exceeded");
+        if (used.Calls >= limit) throw Err(429, 88, "Rate limit exceeded");
+        used.Calls++;
         return route.Run(call);
     }
 

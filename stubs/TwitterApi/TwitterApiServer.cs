@@ -93,7 +93,6 @@ public sealed class TwitterApiServer : IDisposable
             var res = ctx.Response;
             res.StatusCode = reply.Status;
             res.ContentType = "application/json; charset=utf-8";
-            foreach (var h in reply.Headers) res.Headers[h.Key] = h.Value;
             res.ContentLength64 = bytes.Length;
             res.OutputStream.Write(bytes, 0, bytes.Length);
             res.OutputStream.Close();
@@ -125,7 +124,6 @@ internal sealed class Reply
 {
     public int Status = 200;
     public object Body;
-    public Dictionary<string, string> Headers = new();
 }
 
 internal sealed class ApiError : Exception
