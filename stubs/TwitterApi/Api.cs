@@ -17,9 +17,6 @@ internal sealed class Tweet
     public long? ReplyTo, RetweetOf;
     public string Text, Lang, PlaceId;
     public DateTime CreatedAt;
-    public double? Lat, Long;
-    public bool ShowCoordinates = true;
-    public bool? Sensitive;
     public List<object> Media;
 }
 
@@ -38,7 +35,7 @@ internal sealed class TwList
 
 internal sealed class Place
 {
-    public string Id, Name, FullName, Type, Country, CountryCode, Parent, Street;
+    public string Id, Name, FullName, Type, Country, CountryCode, Parent;
     public double Lat, Long;
 }
 
@@ -85,7 +82,7 @@ internal sealed partial class Api
                 Id = Num(a, "id"), ScreenName = S(a, "screen_name"), Name = S(a, "name"), Protected = true.Equals(Get(a, "protected")),
                 ConsumerKey = S(a, "consumer_key"), ConsumerSecret = S(a, "consumer_secret"),
                 AccessToken = S(a, "access_token"), AccessTokenSecret = S(a, "access_token_secret"),
-                Lang = S(a, "lang") ?? "en", Location = S(a, "location"), Description = S(a, "description") ?? "",
+                Lang = S(a, "lang") ?? "en", Description = S(a, "description") ?? "",
                 CreatedAt = When(a), Banner = Get(a, "banner_sizes"),
                 Settings = (Dictionary<string, object>)Get(a, "settings") ?? new Dictionary<string, object>()
             });
@@ -109,8 +106,7 @@ internal sealed partial class Api
             tweets.Add(new Tweet
             {
                 Id = Num(t, "id"), UserId = author.Id, Text = S(t, "text"), CreatedAt = When(t), Lang = author.Lang,
-                RetweetOf = Opt(t, "retweet_of"), ReplyTo = Opt(t, "in_reply_to_status_id"),
-                PlaceId = S(t, "place_id"), Lat = Dbl(t, "lat"), Long = Dbl(t, "long")
+                RetweetOf = Opt(t, "retweet_of"), ReplyTo = Opt(t, "in_reply_to_status_id"), PlaceId = S(t, "place_id")
             });
         }
         tweets.Sort((x, y) => x.Id.CompareTo(y.Id));
@@ -286,8 +282,6 @@ internal sealed partial class Api
         return 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
     }
 
-    static string Image(TwitterApiAccount a, string scheme) => scheme + "://pbs.twimg.com/profile_images/" + a.Id + "/normal.png";
-
     string Slug(string name, long owner)
     {
         string b = Regex.Replace(name.ToLowerInvariant(), "[^a-z0-9_]+", "-").Trim('-'), slug = b = b.Length > 0 ? b : "list";
@@ -307,42 +301,28 @@ internal sealed partial class Api
 
     Dictionary<string, object> UserJson(TwitterApiAccount a, TwitterApiAccount me, bool withStatus)
     {
-        var d = J("id", a.Id, "id_str", Str(a.Id), "name", a.Name, "screen_name", a.ScreenName, "location", a.Location,
-            "description", a.Description, "url", null, "protected", a.Protected, "followers_count", Followers(a).Count(),
-            "friends_count", a.Following.Count, "listed_count", lists.Count(l => l.Members.Contains(a.Id)),
-            "favourites_count", a.Favorites.Count(f => Find(f) != null), "statuses_count", tweets.Count(t => t.UserId == a.Id),
-            "created_at", Date(a.CreatedAt), "lang", a.Lang, "verified", false,
-            "profile_image_url", Image(a, "http"), "profile_image_url_https", Image(a, "https"),
-            "following", me.Following.Contains(a.Id), "follow_request_sent", me.Pending.Contains(a.Id));
+        var d = J("id", a.Id, "id_str", Str(a.Id), "name", a.Name, "screen_name", a.ScreenName, "description", a.Description,
+            "protected", a.Protected, "followers_count", Followers(a).Count(), "friends_count", a.Following.Count,
+            "statuses_count", tweets.Count(t => t.UserId == a.Id), "created_at", Date(a.CreatedAt));
         var latest = withStatus && CanSee(a, me) ? tweets.LastOrDefault(t => t.UserId == a.Id) : null;
         if (latest != null) d["status"] = StatusJson(latest, me, withUser: false);
         return d;
     }
 
-    Dictionary<string, object> StatusJson(Tweet t, TwitterApiAccount me, bool trim = false, bool entities = true, bool withUser = true, bool myRetweet = false)
+    Dictionary<string, object> StatusJson(Tweet t, TwitterApiAccount me, bool trim = false, bool entities = true, bool withUser = true)
     {
         var author = User(t.UserId);
         var reply = t.ReplyTo.HasValue ? Find(t.ReplyTo.Value) : null;
         var replyTo = reply == null ? null : User(reply.UserId);
-        bool geo = t.Lat.HasValue && t.Long.HasValue && t.ShowCoordinates;
         var place = FindPlace(t.PlaceId);
-        var d = J("created_at", Date(t.CreatedAt), "id", t.Id, "id_str", Str(t.Id), "text", t.Text, "source", "web", "truncated", false,
-            "in_reply_to_status_id", t.ReplyTo, "in_reply_to_status_id_str", Str(t.ReplyTo),
-            "in_reply_to_user_id", replyTo == null ? null : (object)replyTo.Id, "in_reply_to_user_id_str", replyTo == null ? null : Str(replyTo.Id),
-            "in_reply_to_screen_name", replyTo == null ? null : replyTo.ScreenName,
-            "geo", geo ? J("type", "Point", "coordinates", new object[] { t.Lat, t.Long }) : null,
-            "coordinates", geo ? J("type", "Point", "coordinates", new object[] { t.Long, t.Lat }) : null,
-            "place", place == null ? null : PlaceJson(place), "contributors", null,
-            "retweet_count", tweets.Count(r => r.RetweetOf == (t.RetweetOf ?? t.Id)),
-            "favorite_count", Accounts.Count(a => a.Favorites.Contains(t.Id)), "favorited", me.Favorites.Contains(t.Id),
-            "retweeted", tweets.Any(r => r.RetweetOf == t.Id && r.UserId == me.Id), "lang", t.Lang);
+        var d = J("created_at", Date(t.CreatedAt), "id", t.Id, "id_str", Str(t.Id), "text", t.Text,
+            "in_reply_to_status_id_str", Str(t.ReplyTo), "in_reply_to_screen_name", replyTo == null ? null : replyTo.ScreenName,
+            "place", place == null ? null : PlaceJson(place),
+            "retweet_count", tweets.Count(r => r.RetweetOf == (t.RetweetOf ?? t.Id)), "favorited", me.Favorites.Contains(t.Id));
         if (withUser) d["user"] = trim ? J("id", author.Id, "id_str", Str(author.Id)) : UserJson(author, me, false);
         if (entities) d["entities"] = Entities(t.Text, t.Media);
-        if (t.Sensitive.HasValue) d["possibly_sensitive"] = t.Sensitive.Value;
         var original = t.RetweetOf.HasValue ? Find(t.RetweetOf.Value) : null;
         if (original != null) d["retweeted_status"] = StatusJson(original, me, trim, entities);
-        var mine = myRetweet ? tweets.FirstOrDefault(r => r.RetweetOf == t.Id && r.UserId == me.Id) : null;
-        if (mine != null) d["current_user_retweet"] = J("id", mine.Id, "id_str", Str(mine.Id));
         return d;
     }
 
@@ -355,7 +335,7 @@ internal sealed partial class Api
         {
             var at = new List<object> { x.Index, x.Index + x.Length };
             if (!x.Groups[1].Success)
-                urls.Add(J("url", x.Value, "expanded_url", x.Value, "display_url", Regex.Replace(x.Value, "^https?://", ""), "indices", at));
+                urls.Add(J("url", x.Value));
             else if (x.Groups[1].Value == "#")
                 tags.Add(J("text", x.Groups[2].Value, "indices", at));
             else
@@ -364,45 +344,32 @@ internal sealed partial class Api
                 if (a != null) mentions.Add(J("screen_name", a.ScreenName, "name", a.Name, "id", a.Id, "id_str", Str(a.Id), "indices", at));
             }
         }
-        var d = J("hashtags", tags, "symbols", new List<object>(), "urls", urls, "user_mentions", mentions);
+        var d = J("hashtags", tags, "urls", urls, "user_mentions", mentions);
         if (media != null) d["media"] = media;
         return d;
     }
 
-    Dictionary<string, object> PlaceJson(Place p, bool full = true)
-    {
-        var d = J("id", p.Id, "url", baseUrl + "geo/id/" + p.Id + ".json", "place_type", p.Type, "name", p.Name, "full_name", p.FullName,
+    Dictionary<string, object> PlaceJson(Place p) =>
+        J("id", p.Id, "url", baseUrl + "geo/id/" + p.Id + ".json", "place_type", p.Type, "name", p.Name, "full_name", p.FullName,
             "country_code", p.CountryCode, "country", p.Country);
-        if (!full) return d;
-        double e = p.Type == "country" ? 5 : p.Type == "city" ? 0.15 : 0.001;
-        Func<double, double, object> pt = (x, y) => new object[] { Math.Round(x, 6), Math.Round(y, 6) };
-        d["bounding_box"] = J("type", "Polygon", "coordinates", new object[] { new object[] {
-            pt(p.Long - e, p.Lat - e), pt(p.Long + e, p.Lat - e), pt(p.Long + e, p.Lat + e), pt(p.Long - e, p.Lat + e) } });
-        d["centroid"] = pt(p.Long, p.Lat);
-        d["attributes"] = p.Street == null ? J() : J("street_address", p.Street);
-        var parent = FindPlace(p.Parent);
-        d["contained_within"] = parent == null ? new object[0] : new object[] { PlaceJson(parent, false) };
-        return d;
-    }
 
     Dictionary<string, object> ListJson(TwList l, TwitterApiAccount me)
     {
         var owner = User(l.Owner);
         return J("id", l.Id, "id_str", Str(l.Id), "name", l.Name, "slug", l.Slug, "full_name", "@" + owner.ScreenName + "/" + l.Slug,
-            "uri", "/" + owner.ScreenName + "/lists/" + l.Slug, "mode", l.Mode, "description", l.Description,
-            "member_count", l.Members.Count, "subscriber_count", l.Subscribers.Count, "created_at", Date(l.CreatedAt),
-            "following", l.Subscribers.Contains(me.Id), "user", UserJson(owner, me, false));
+            "mode", l.Mode, "description", l.Description, "member_count", l.Members.Count, "subscriber_count", l.Subscribers.Count,
+            "created_at", Date(l.CreatedAt), "user", UserJson(owner, me, false));
     }
 
     static object SavedJson(Saved s) =>
-        J("id", s.Id, "id_str", Str(s.Id), "query", s.Query, "name", s.Query, "position", null, "created_at", Date(s.CreatedAt));
+        J("id", s.Id, "id_str", Str(s.Id), "query", s.Query, "name", s.Query, "created_at", Date(s.CreatedAt));
 
     Dictionary<string, object> DmJson(Dm m, TwitterApiAccount me, bool entities)
     {
         TwitterApiAccount from = User(m.From), to = User(m.To);
         var d = J("id", m.Id, "id_str", Str(m.Id), "text", m.Text, "created_at", Date(m.CreatedAt),
-            "sender_id", from.Id, "sender_id_str", Str(from.Id), "sender_screen_name", from.ScreenName, "sender", UserJson(from, me, false),
-            "recipient_id", to.Id, "recipient_id_str", Str(to.Id), "recipient_screen_name", to.ScreenName, "recipient", UserJson(to, me, false));
+            "sender_id", from.Id, "sender_screen_name", from.ScreenName, "sender", UserJson(from, me, false),
+            "recipient_id", to.Id, "recipient_screen_name", to.ScreenName, "recipient", UserJson(to, me, false));
         if (entities) d["entities"] = Entities(m.Text, null);
         return d;
     }
@@ -414,8 +381,7 @@ internal sealed partial class Api
         size = c.Int("count", size, 5000);
         int off = (int)Math.Min(all.Count, cursor == -1 || cursor == 0 ? 0 : Math.Abs(cursor));
         long next = off + size < all.Count ? off + size : 0, prev = off == 0 ? 0 : off - size <= 0 ? -1 : -(off - size);
-        return J(field, all.Skip(off).Take(size).Select(map).ToList(), "next_cursor", next, "next_cursor_str", Str(next),
-            "previous_cursor", prev, "previous_cursor_str", Str(prev));
+        return J(field, all.Skip(off).Take(size).Select(map).ToList(), "next_cursor", next, "previous_cursor", prev);
     }
 
     // Statuses the caller may see, newest first, after since_id / max_id / exclude_replies / include_rts.

@@ -16,8 +16,7 @@ internal sealed partial class Api
     void Routes()
     {
         // Tweets and timelines
-        R("GET", "statuses/show", c => StatusJson(Visible(c.NeedLong("id"), c.Me), c.Me, c.Trim,
-            c.Entities, true, c.Bool("include_my_retweet", false)), "/statuses/show/:id");
+        R("GET", "statuses/show", c => StatusJson(Visible(c.NeedLong("id"), c.Me), c.Me, c.Trim, c.Entities), "/statuses/show/:id");
         R("POST", "statuses/update", c => Send(c, c.Need("status"), null));
         R("POST", "statuses/update_with_media", c => Send(c, c.Str("status") ?? "",
             c.Files.Count > 0 ? c.Files : throw Err(400, 38, "media parameter is missing.")));
@@ -68,11 +67,9 @@ internal sealed partial class Api
             var t = ByName(c.Need("target_screen_name")) ?? throw NotFound("User not found.", 50);
             return J("relationship", J(
                 "source", J("id", s.Id, "id_str", Str(s.Id), "screen_name", s.ScreenName, "following", s.Following.Contains(t.Id),
-                    "followed_by", t.Following.Contains(s.Id), "following_requested", s.Pending.Contains(t.Id),
-                    "following_received", t.Pending.Contains(s.Id), "blocking", s.Blocks.Contains(t.Id), "can_dm", t.Following.Contains(s.Id)),
+                    "followed_by", t.Following.Contains(s.Id)),
                 "target", J("id", t.Id, "id_str", Str(t.Id), "screen_name", t.ScreenName, "following", t.Following.Contains(s.Id),
-                    "followed_by", s.Following.Contains(t.Id), "following_requested", t.Pending.Contains(s.Id),
-                    "following_received", s.Pending.Contains(t.Id))));
+                    "followed_by", s.Following.Contains(t.Id))));
         });
         R("GET", "friendships/lookup", c => Named(c).Select(a =>
         {
@@ -237,15 +234,13 @@ internal sealed partial class Api
     {
         if (text.Length > 140) throw Err(403, 186, "Status is over 140 characters.");
         long? replyTo = c.Long("in_reply_to_status_id");
-        double? lat = c.Dbl("lat", 90), lon = c.Dbl("long", 180);
+        c.Dbl("lat", 90); c.Dbl("long", 180);  // checked only: no answer field shows the coordinates
         string placeId = c.Str("place_id");
         if (placeId != null && FindPlace(placeId) == null) throw NoPage;
         var t = new Tweet
         {
             Id = ++lastStatus, UserId = c.Me.Id, Text = text, CreatedAt = DateTime.UtcNow, Lang = c.Me.Lang, PlaceId = placeId,
-            ReplyTo = replyTo.HasValue && Find(replyTo.Value) != null ? replyTo : null,
-            Lat = lat.HasValue && lon.HasValue ? lat : null, Long = lat.HasValue && lon.HasValue ? lon : null,
-            ShowCoordinates = c.Bool("display_coordinates", true), Sensitive = files == null ? (bool?)null : c.Bool("possibly_sensitive", false)
+            ReplyTo = replyTo.HasValue && Find(replyTo.Value) != null ? replyTo : null
         };
         if (files != null) t.Media = files.Select(f => Media(t, f)).ToList();
         tweets.Add(t);
@@ -259,10 +254,7 @@ internal sealed partial class Api
         string code = id.ToString("x"), url = "http://pbs.twimg.com/media/" + code + (ext.Length > 0 ? ext : ".png");
         return J("id", id, "id_str", Str(id), "media_url", url, "media_url_https", "https" + url.Substring(4),
             "url", "http://t.co/" + code, "display_url", "pic.twitter.com/" + code,
-            "expanded_url", "http://twitter.com/" + User(t.UserId).ScreenName + "/status/" + t.Id + "/photo/1", "type", "photo",
-            "sizes", J("thumb", J("w", 150, "h", 150, "resize", "crop"), "small", J("w", 340, "h", 255, "resize", "fit"),
-                "medium", J("w", 600, "h", 450, "resize", "fit"), "large", J("w", 1024, "h", 768, "resize", "fit")), "ext_bytes", f.Data.Length,
-            "indices", new[] { t.Text.Length, t.Text.Length });
+            "expanded_url", "http://twitter.com/" + User(t.UserId).ScreenName + "/status/" + t.Id + "/photo/1", "type", "photo");
     }
 
     object Oembed(Call c)
@@ -276,9 +268,8 @@ internal sealed partial class Api
             + WebUtility.HtmlEncode(t.Text) + "</p>&mdash; "
             + WebUtility.HtmlEncode(a.Name) + " (@" + a.ScreenName + ") <a href=\"" + link + "\">" + t.CreatedAt.ToString("MMMM d, yyyy", Inv) + "</a></blockquote>"
             + (c.Bool("omit_script", false) ? "" : "\n<script async src=\"//platform.twitter.com/widgets.js\" charset=\"utf-8\"></script>");
-        return J("cache_age", "3153600000", "url", link, "provider_url", "https://twitter.com", "provider_name", "Twitter",
-            "author_name", a.Name, "author_url", "https://twitter.com/" + a.ScreenName, "version", "1.0", "type", "rich",
-            "html", html, "width", width, "height", null);
+        return J("url", link, "provider_name", "Twitter", "author_name", a.Name, "author_url", "https://twitter.com/" + a.ScreenName,
+            "version", "1.0", "type", "rich", "html", html, "width", width);
     }
 
     object Search(Call c)
@@ -295,7 +286,7 @@ internal sealed partial class Api
         var page = found.Take(count).ToList();
         string eq = Uri.EscapeDataString(q);
         long maxId = page.Count > 0 ? page[0].Id : c.Long("max_id") ?? 0, sinceId = c.Long("since_id") ?? 0;
-        var meta = J("completed_in", 0.001, "max_id", maxId, "max_id_str", Str(maxId), "query", eq, "refresh_url", "?since_id=" + maxId + "&q=" + eq,
+        var meta = J("max_id", maxId, "max_id_str", Str(maxId), "query", eq, "refresh_url", "?since_id=" + maxId + "&q=" + eq,
             "count", count, "since_id", sinceId, "since_id_str", Str(sinceId));
         if (found.Count > page.Count)
             meta["next_results"] = "?max_id=" + (page[page.Count - 1].Id - 1) + "&q=" + eq + "&count=" + count;
@@ -334,7 +325,7 @@ internal sealed partial class Api
             .Select(kv =>
             {
                 string name = shown[kv.Key], query = Uri.EscapeDataString(name);
-                return (object)J("name", name, "query", query, "url", "http://twitter.com/search?q=" + query, "promoted_content", null, "events", null);
+                return (object)J("name", name, "query", query, "url", "http://twitter.com/search?q=" + query);
             }).ToList();
     }
 
@@ -363,7 +354,7 @@ internal sealed partial class Api
         var p = new Place
         {
             Id = Guid.NewGuid().ToString("N").Substring(0, 16), Name = name, FullName = name + ", " + parent.Name, Type = "poi",
-            Country = parent.Country, CountryCode = parent.CountryCode, Lat = lat, Long = lon, Parent = within, Street = c.Str("attribute:street_address")
+            Country = parent.Country, CountryCode = parent.CountryCode, Lat = lat, Long = lon, Parent = within
         };
         places.Add(p);
         return PlaceJson(p);

@@ -112,7 +112,7 @@ public sealed class TwitterApiAccount
     public string ConsumerSecret { get; internal set; }
     public string AccessToken { get; internal set; }
     public string AccessTokenSecret { get; internal set; }
-    internal string Lang, Location, Description;
+    internal string Lang, Description;
     internal DateTime CreatedAt;
     internal object Banner;
     internal Dictionary<string, object> Settings;
@@ -133,7 +133,7 @@ internal sealed class ApiError : Exception
     public static ApiError Err(int status, int code, string message) => new ApiError(status, code, message);
 }
 
-internal sealed class Part { public string FileName; public byte[] Data; }
+internal sealed class Part { public string FileName; }
 
 /// <summary>One request: the caller, its parameters (query, form or multipart fields) and path values.</summary>
 internal sealed class Call
@@ -211,7 +211,7 @@ internal sealed class Call
             var file = Regex.Match(head, "filename=\"([^\"]*)\"");
             if (!name.Success) continue;
             if (file.Success || name.Groups[1].Value.StartsWith("media"))
-                Files.Add(new Part { FileName = Encoding.UTF8.GetString(latin.GetBytes(file.Groups[1].Value)), Data = latin.GetBytes(data) });
+                Files.Add(new Part { FileName = Encoding.UTF8.GetString(latin.GetBytes(file.Groups[1].Value)) });
             else
                 Q[name.Groups[1].Value] = Encoding.UTF8.GetString(latin.GetBytes(data));
         }
