@@ -26,7 +26,7 @@ public sealed class TwitterApiServer : IDisposable
     readonly Thread loop;
     static readonly JavaScriptSerializer Json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
 
-    public TwitterApiServer(int port = 0, int rateLimit = 180, int rateWindowSeconds = 900, string seedPath = null)
+    public TwitterApiServer(int port = 0, int rateLimit = 180, int rateWindowSeconds = 900)
     {
         for (int attempt = 0; ; attempt++)
         {
@@ -37,13 +37,10 @@ public sealed class TwitterApiServer : IDisposable
             catch (Exception e) when (port == 0 && attempt < 5 && (e is HttpListenerException || e is SocketException)) { }
         }
         BaseAddress = new Uri("http://127.0.0.1:" + Port + "/1.1/");
-        api = new Api(ReadSeed(seedPath), BaseAddress.ToString(), rateLimit, TimeSpan.FromSeconds(rateWindowSeconds));
+        api = new Api(ReadSeed(), BaseAddress.ToString(), rateLimit, TimeSpan.FromSeconds(rateWindowSeconds));
         loop = new Thread(Serve) { IsBackground = true, Name = "TwitterApi" };
         loop.Start();
     }
-
-    public static TwitterApiServer Start(int port = 0, int rateLimit = 180, int rateWindowSeconds = 900, string seedPath = null) =>
-        new TwitterApiServer(port, rateLimit, rateWindowSeconds, seedPath);
 
     public int Port { get; private set; }
     public Uri BaseAddress { get; private set; }
@@ -66,14 +63,9 @@ public sealed class TwitterApiServer : IDisposable
         try { return ((IPEndPoint)l.LocalEndpoint).Port; } finally { l.Stop(); }
     }
 
-    static string ReadSeed(string path)
+    // The seed data: seed.json, embedded in the assembly.
+    static string ReadSeed()
     {
-        if (path == null)
-        {
-            string beside = Path.Combine(Path.GetDirectoryName(typeof(TwitterApiServer).Assembly.Location) ?? ".", "seed.json");
-            if (File.Exists(beside)) path = beside;
-        }
-        if (path != null) return File.ReadAllText(path, Encoding.UTF8);
         using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("TwitterApi.seed.json"))
         using (var r = new StreamReader(s, Encoding.UTF8)) return r.ReadToEnd();
     }
@@ -101,7 +93,6 @@ public sealed class TwitterApiServer : IDisposable
             var res = ctx.Response;
             res.StatusCode = reply.Status;
             res.ContentType = "application/json; charset=utf-8";
-            foreach (var h in reply.Headers) res.Headers[h.Key] = h.Value;
             res.ContentLength64 = bytes.Length;
             res.OutputStream.Write(bytes, 0, bytes.Length);
             res.OutputStream.Close();
@@ -121,7 +112,7 @@ public sealed class TwitterApiAccount
     public string ConsumerSecret { get; internal set; }
     public string AccessToken { get; internal set; }
     public string AccessTokenSecret { get; internal set; }
-    internal string Lang, Location, Description;
+    internal string Lang, Description;
     internal DateTime CreatedAt;
     internal object Banner;
     internal Dictionary<string, object> Settings;
@@ -133,7 +124,6 @@ internal sealed class Reply
 {
     public int Status = 200;
     public object Body;
-    public Dictionary<string, string> Headers = new();
 }
 
 internal sealed class ApiError : Exception
@@ -143,7 +133,7 @@ internal sealed class ApiError : Exception
     public static ApiError Err(int status, int code, string message) => new ApiError(status, code, message);
 }
 
-internal sealed class Part { public string FileName; public byte[] Data; }
+internal sealed class Part { public string FileName; }
 
 /// <summary>One request: the caller, its parameters (query, form or multipart fields) and path values.</summary>
 internal sealed class Call
@@ -201,23 +191,14 @@ internal sealed class Call
 
     static string Decode(string s) => Uri.UnescapeDataString(s.Replace('+', ' '));
 
-    // Reads a multipart/form-data body; the boundary comes from the content type or the body's first line.
+    // Reads a multipart/form-data body; the boundary comes from the content type.
     public void AddMultipart(byte[] body, string contentType)
     {
-        // Mono's WCF client sends a Stream argument as a serialized MemoryStream: XML holding its _buffer in base64.
-        var xml = Regex.Match(Encoding.UTF8.GetString(body),
-            @"^<MemoryStream.*<_buffer>([^<]*)</_buffer>.*<_length>(\d+)</_length>.*<_origin>(\d+)</_origin>", RegexOptions.Singleline);
-        if (xml.Success)
-        {
-            int origin = int.Parse(xml.Groups[3].Value);
-            body = Convert.FromBase64String(xml.Groups[1].Value).Skip(origin).Take(int.Parse(xml.Groups[2].Value) - origin).ToArray();
-        }
         var latin = Encoding.GetEncoding("ISO-8859-1");
         string s = latin.GetString(body);
-        var m = Regex.Match(contentType ?? "", "boundary=\"?([^\";]+)\"?");
-        string boundary = m.Success ? m.Groups[1].Value : null;
-        if (boundary == null && s.StartsWith("--") && s.IndexOf("\r\n") > 2) boundary = s.Substring(2, s.IndexOf("\r\n") - 2);
-        if (boundary == null) throw Err(400, 44, "The multipart body has no boundary.");
+        var m = Regex.Match(contentType, "boundary=\"?([^\";]+)\"?");
+        if (!m.Success) throw Err(400, 44, "The multipart content type has no boundary.");
+        string boundary = m.Groups[1].Value;
         foreach (string raw in s.Split(new[] { "--" + boundary }, StringSplitOptions.None).Skip(1))
         {
             if (raw.StartsWith("--")) break;
@@ -230,7 +211,7 @@ internal sealed class Call
             var file = Regex.Match(head, "filename=\"([^\"]*)\"");
             if (!name.Success) continue;
             if (file.Success || name.Groups[1].Value.StartsWith("media"))
-                Files.Add(new Part { FileName = Encoding.UTF8.GetString(latin.GetBytes(file.Groups[1].Value)), Data = latin.GetBytes(data) });
+                Files.Add(new Part { FileName = Encoding.UTF8.GetString(latin.GetBytes(file.Groups[1].Value)) });
             else
                 Q[name.Groups[1].Value] = Encoding.UTF8.GetString(latin.GetBytes(data));
         }
@@ -239,22 +220,20 @@ internal sealed class Call
 
 internal static class Program
 {
-    // TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS] [--seed FILE]: prints the base address
+    // TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS]: prints the base address
     // (http://127.0.0.1:N/1.1/) and serves until Enter or until killed.
     static int Main(string[] args)
     {
         int port = 8780, limit = 180, window = 900;
-        string seed = null;
         for (int i = 0; i < args.Length; i += 2)
         {
             string v = i + 1 < args.Length ? args[i + 1] : null;
             if (v != null && args[i] == "--port") port = int.Parse(v);
             else if (v != null && args[i] == "--rate-limit") limit = int.Parse(v);
             else if (v != null && args[i] == "--rate-window") window = int.Parse(v);
-            else if (v != null && args[i] == "--seed") seed = v;
-            else { Console.Error.WriteLine("usage: TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS] [--seed FILE]"); return 2; }
+            else { Console.Error.WriteLine("usage: TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS]"); return 2; }
         }
-        using (var server = new TwitterApiServer(port, limit, window, seed))
+        using (var server = new TwitterApiServer(port, limit, window))
         {
             Console.WriteLine(server.BaseAddress);
             Console.Out.Flush();
