@@ -403,8 +403,10 @@ namespace System.Activities
             }, onCompleted);
         }
 
-        /// <summary>Queues the handler of a function; onCompleted gets the final value of its Result.</summary>
-        public ActivityInstance ScheduleFunc<T1, T2, TResult>(ActivityFunc<T1, T2, TResult> activityFunc, T1 argument1, T2 argument2, CompletionCallback<TResult> onCompleted = null)
+        /// <summary>Queues the handler of a function; onCompleted gets the final value of its Result.
+        /// The stand-in does not call onFaulted: a fault goes up to the nearest TryCatch.</summary>
+        public ActivityInstance ScheduleFunc<T1, T2, TResult>(ActivityFunc<T1, T2, TResult> activityFunc, T1 argument1, T2 argument2,
+            CompletionCallback<TResult> onCompleted = null, FaultCallback onFaulted = null)
         {
             if (activityFunc == null)
                 throw new ArgumentNullException("activityFunc");
@@ -431,6 +433,18 @@ namespace System.Activities
 
     /// <summary>Called in the parent's context when a scheduled child with a result completes.</summary>
     public delegate void CompletionCallback<TResult>(NativeActivityContext context, ActivityInstance completedInstance, TResult result);
+
+    /// <summary>Called in the parent's context when a scheduled child faults (not called by this stand-in).</summary>
+    public delegate void FaultCallback(NativeActivityFaultContext faultContext, Exception propagatedException, ActivityInstance propagatedFrom);
+
+    /// <summary>The context of a FaultCallback.</summary>
+    public sealed class NativeActivityFaultContext : NativeActivityContext
+    {
+        internal NativeActivityFaultContext(ActivityInstance instance)
+            : base(instance)
+        {
+        }
+    }
 
     /// <summary>Marks an argument property as required (not read by this stand-in).</summary>
     [AttributeUsage(AttributeTargets.Property)]
