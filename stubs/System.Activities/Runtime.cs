@@ -190,8 +190,9 @@ namespace System.Activities
         {
             var runtime = new WorkflowRuntime(extensions);
             runtime.Walk(workflow, null);
-            if (runtime.MetadataErrors.Count > 0)
-                throw InvalidWorkflow(runtime.MetadataErrors);
+            var errors = ActivityValidationServices.RunConstraints(runtime).Where(e => !e.IsWarning).ToList();
+            if (errors.Count > 0)
+                throw InvalidWorkflow(errors);
             var root = new ActivityInstance(runtime, workflow, null);
             runtime.Run(root);
             var outputs = new Dictionary<string, object>();
@@ -430,7 +431,8 @@ namespace System.Activities
             get { return extensions; }
         }
 
-        /// <summary>Runs the workflow; returns the root's out arguments. A fault comes out as the same exception.</summary>
+        /// <summary>Runs the workflow after its metadata and constraints check without errors (else InvalidWorkflowException);
+        /// returns the root's out arguments. A fault comes out as the same exception.</summary>
         public IDictionary<string, object> Invoke()
         {
             return WorkflowRuntime.Invoke(workflow, extensions.Create());

@@ -145,7 +145,7 @@ namespace System.Activities.Validation
         }
     }
 
-    /// <summary>Checks a workflow without running it.</summary>
+    /// <summary>Checks a workflow without running it (WorkflowInvoker runs the same checks before the run).</summary>
     public static class ActivityValidationServices
     {
         /// <summary>Caches the metadata of the tree, then runs every activity's constraints; collects, does not throw.</summary>
@@ -155,6 +155,12 @@ namespace System.Activities.Validation
                 throw new ArgumentNullException("toValidate");
             var runtime = new WorkflowRuntime(new object[0]);
             runtime.Walk(toValidate, null);
+            return new ValidationResults(RunConstraints(runtime));
+        }
+
+        /// <summary>The metadata errors of a walked tree, then what its activities' constraints report.</summary>
+        internal static List<ValidationError> RunConstraints(WorkflowRuntime runtime)
+        {
             var errors = new List<ValidationError>(runtime.MetadataErrors);
             runtime.ValidationErrors = errors;
             foreach (var activity in runtime.Tree.ToList())
@@ -171,7 +177,8 @@ namespace System.Activities.Validation
                             constraint.DisplayName, activity.DisplayName, e.Message), false, null, e) { Source = activity });
                     }
                 }
-            return new ValidationResults(errors);
+            runtime.ValidationErrors = null;
+            return errors;
         }
     }
 

@@ -83,6 +83,9 @@ namespace WFExtended.Tests
             var unknown = Validate(Proxy(address, Invoker<int>("Multiply", ctx => new Box<int>().Value)));
             Assert.Equal("There is no Operation Contract Multiply", Assert.Single(unknown).Message);
             Assert.Equal("Operation", unknown[0].PropertyName);
+            // WorkflowInvoker runs the same constraints first and refuses to start.
+            var refused = Assert.Throws<InvalidWorkflowException>(() => WorkflowInvoker.Invoke(Proxy(address, Invoker<int>("Multiply", ctx => new Box<int>().Value))));
+            Assert.Contains("There is no Operation Contract Multiply", refused.Message);
 
             var missing = Validate(Proxy(address, Invoker<int>("Add", ctx => new Box<int>().Value, Param("a", 1))));
             Assert.Equal("You must define the parameter b with System.Int32 Type", Assert.Single(missing).Message);
