@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -58,37 +57,12 @@ namespace System.Activities.Statements
     /// <summary>Runs Body while Condition is true.</summary>
     public sealed class While : NativeActivity
     {
-        private readonly Collection<Variable> variables = new Collection<Variable>();
-
-        public While()
-        {
-        }
-
-        public While(Activity<bool> condition)
-        {
-            Condition = condition;
-        }
-
-        public While(Expression<Func<ActivityContext, bool>> condition)
-        {
-            Condition = new LambdaValue<bool>(condition);
-        }
-
-        public Collection<Variable> Variables
-        {
-            get { return variables; }
-        }
-
         public Activity<bool> Condition { get; set; }
 
         public Activity Body { get; set; }
 
         protected override void CacheMetadata(NativeActivityMetadata metadata)
         {
-            foreach (var variable in variables)
-                metadata.AddVariable(variable);
-            if (Condition == null)
-                metadata.AddValidationError("While needs a Condition.");
             metadata.AddChild(Condition);
             metadata.AddChild(Body);
         }
@@ -121,17 +95,7 @@ namespace System.Activities.Statements
         {
         }
 
-        public If(InArgument<bool> condition)
-        {
-            Condition = condition;
-        }
-
         public If(Activity<bool> condition)
-        {
-            Condition = new InArgument<bool>(condition);
-        }
-
-        public If(Expression<Func<ActivityContext, bool>> condition)
         {
             Condition = new InArgument<bool>(condition);
         }
@@ -328,10 +292,7 @@ namespace System.Activities.Statements
 
         protected override void Execute(NativeActivityContext context)
         {
-            var values = Values.Get(context);
-            if (values == null)
-                throw new InvalidOperationException("ForEach '" + DisplayName + "': Values is null.");
-            context.Instance.Data = values.GetEnumerator();
+            context.Instance.Data = Values.Get(context).GetEnumerator();
             Next(context);
         }
 
@@ -381,10 +342,6 @@ namespace System.Activities.Statements
 
         protected override void CacheMetadata(NativeActivityMetadata metadata)
         {
-            if (string.IsNullOrEmpty(MethodName))
-                metadata.AddValidationError("InvokeMethod needs a MethodName.");
-            if (TargetObject == null && TargetType == null)
-                metadata.AddValidationError("InvokeMethod needs a TargetObject or a TargetType.");
             if (TargetObject != null)
                 Declare(metadata, "TargetObject", TargetObject);
             for (var i = 0; i < parameters.Count; i++)
@@ -404,8 +361,6 @@ namespace System.Activities.Statements
         {
             var target = TargetObject == null ? null : TargetObject.Get(context);
             var type = target != null ? target.GetType() : TargetType;
-            if (type == null)
-                throw new InvalidOperationException("InvokeMethod '" + MethodName + "': TargetObject is null and there is no TargetType.");
             var values = parameters.Select(p => p.Get(context)).ToArray();
             var method = FindMethod(type, target == null, values);
             object result = null;
@@ -417,9 +372,6 @@ namespace System.Activities.Statements
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
             }
-            for (var i = 0; i < parameters.Count; i++)
-                if (parameters[i].Direction != ArgumentDirection.In)
-                    parameters[i].Set(context, values[i]);
             if (Result != null && method.ReturnType != typeof(void))
                 Result.Set(context, result);
         }
@@ -459,8 +411,6 @@ namespace System.Activities.Statements
 
         private static bool Fits(Type parameterType, object value)
         {
-            if (parameterType.IsByRef)
-                parameterType = parameterType.GetElementType();
             return value == null
                 ? !parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null
                 : parameterType.IsInstanceOfType(value);
