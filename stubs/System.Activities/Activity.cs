@@ -155,22 +155,6 @@ namespace System.Activities
         {
         }
 
-        /// <summary>Type of the value.</summary>
-        public Type ResultType
-        {
-            get { return ResultTypeCore; }
-        }
-
-        /// <summary>The argument receiving the value.</summary>
-        public OutArgument Result
-        {
-            get { return ResultCore; }
-        }
-
-        internal abstract Type ResultTypeCore { get; }
-
-        internal abstract OutArgument ResultCore { get; }
-
         internal void SetResult(ActivityInstance instance, object value)
         {
             instance.Arguments[ResultRuntimeArgument.BoundArgument] = value;
@@ -185,17 +169,7 @@ namespace System.Activities
         }
 
         /// <summary>The argument receiving the value.</summary>
-        public new OutArgument<TResult> Result { get; set; }
-
-        internal override Type ResultTypeCore
-        {
-            get { return typeof(TResult); }
-        }
-
-        internal override OutArgument ResultCore
-        {
-            get { return Result; }
-        }
+        public OutArgument<TResult> Result { get; set; }
 
         internal override void OnCache()
         {
@@ -203,11 +177,6 @@ namespace System.Activities
                 Result = new OutArgument<TResult>();
             ResultRuntimeArgument = new RuntimeArgument("Result", typeof(TResult), ArgumentDirection.Out);
             DeclareArgument(ResultRuntimeArgument, Result);
-        }
-
-        public static Activity<TResult> FromValue(TResult constValue)
-        {
-            return new Literal<TResult>(constValue);
         }
 
         public static Activity<TResult> FromVariable(Variable variable)
@@ -220,11 +189,7 @@ namespace System.Activities
             return new LocationValue<TResult>(variable);
         }
 
-        public static implicit operator Activity<TResult>(TResult constValue)
-        {
-            return FromValue(constValue);
-        }
-
+        /// <summary>Not called itself, but it makes a Variable argument prefer the Variable overloads (e.g. new InArgument&lt;T&gt;(variable)).</summary>
         public static implicit operator Activity<TResult>(Variable variable)
         {
             return FromVariable(variable);
@@ -276,16 +241,12 @@ namespace System.Activities
         /// <summary>Binds an argument object to a runtime argument.</summary>
         public void Bind(Argument binding, RuntimeArgument argument)
         {
-            if (argument == null)
-                throw new ArgumentNullException("argument");
             argument.BoundArgument = binding;
         }
 
         /// <summary>Declares a runtime argument.</summary>
         public void AddArgument(RuntimeArgument argument)
         {
-            if (argument == null)
-                throw new ArgumentNullException("argument");
             activity.MetaArguments.Add(argument);
         }
 
@@ -294,12 +255,6 @@ namespace System.Activities
         {
             if (child != null)
                 activity.MetaChildren.Add(child);
-        }
-
-        /// <summary>Declares a private child the activity may schedule.</summary>
-        public void AddImplementationChild(Activity child)
-        {
-            AddChild(child);
         }
 
         /// <summary>Declares a delegate the activity may schedule.</summary>
@@ -321,18 +276,6 @@ namespace System.Activities
             if (variable != null)
                 activity.MetaVariables.Add(variable);
         }
-
-        /// <summary>Declares a private variable.</summary>
-        public void AddImplementationVariable(Variable variable)
-        {
-            AddVariable(variable);
-        }
-
-        /// <summary>Reports a metadata error (the workflow does not run).</summary>
-        public void AddValidationError(string validationErrorMessage)
-        {
-            activity.MetaErrors.Add(new ValidationError(validationErrorMessage));
-        }
     }
 
     /// <summary>The environment of a running activity instance.</summary>
@@ -344,12 +287,6 @@ namespace System.Activities
         }
 
         internal ActivityInstance Instance { get; private set; }
-
-        /// <summary>Id of the running instance.</summary>
-        public string ActivityInstanceId
-        {
-            get { return Instance.Id; }
-        }
 
         /// <summary>The host extension of type T (exact type first, then assignable), or null.</summary>
         public T GetExtension<T>() where T : class
@@ -374,8 +311,6 @@ namespace System.Activities
         /// <summary>Queues a child; onCompleted runs when it completes.</summary>
         public ActivityInstance ScheduleActivity(Activity activity, CompletionCallback onCompleted)
         {
-            if (activity == null)
-                throw new ArgumentNullException("activity");
             return Instance.Runtime.Schedule(Instance, activity, null,
                 onCompleted == null ? null : new Action<NativeActivityContext, ActivityInstance>((c, i) => onCompleted(c, i)));
         }
@@ -383,24 +318,14 @@ namespace System.Activities
         /// <summary>Queues a child with a result; onCompleted gets the result.</summary>
         public ActivityInstance ScheduleActivity<TResult>(Activity<TResult> activity, CompletionCallback<TResult> onCompleted = null)
         {
-            if (activity == null)
-                throw new ArgumentNullException("activity");
             return Instance.Runtime.Schedule(Instance, activity, null,
                 onCompleted == null ? null : new Action<NativeActivityContext, ActivityInstance>((c, i) => onCompleted(c, i, Values.Cast<TResult>(i.ResultValue))));
         }
 
         public ActivityInstance ScheduleAction<T>(ActivityAction<T> activityAction, T argument, CompletionCallback onCompleted = null)
         {
-            return ScheduleDelegate(activityAction, i => i.Declare(activityAction.Argument, argument), onCompleted);
-        }
-
-        public ActivityInstance ScheduleAction<T1, T2>(ActivityAction<T1, T2> activityAction, T1 argument1, T2 argument2, CompletionCallback onCompleted = null)
-        {
-            return ScheduleDelegate(activityAction, i =>
-            {
-                i.Declare(activityAction.Argument1, argument1);
-                i.Declare(activityAction.Argument2, argument2);
-            }, onCompleted);
+            return Instance.Runtime.Schedule(Instance, activityAction.Handler, i => i.Declare(activityAction.Argument, argument),
+                onCompleted == null ? null : new Action<NativeActivityContext, ActivityInstance>((c, i) => onCompleted(c, i)));
         }
 
         /// <summary>Queues the handler of a function; onCompleted gets the final value of its Result.
@@ -408,8 +333,6 @@ namespace System.Activities
         public ActivityInstance ScheduleFunc<T1, T2, TResult>(ActivityFunc<T1, T2, TResult> activityFunc, T1 argument1, T2 argument2,
             CompletionCallback<TResult> onCompleted = null, FaultCallback onFaulted = null)
         {
-            if (activityFunc == null)
-                throw new ArgumentNullException("activityFunc");
             return Instance.Runtime.Schedule(Instance, activityFunc.Handler, i =>
             {
                 i.Declare(activityFunc.Argument1, argument1);
@@ -417,14 +340,6 @@ namespace System.Activities
                 i.Declare(activityFunc.Result, default(TResult));
             }, onCompleted == null ? null : new Action<NativeActivityContext, ActivityInstance>((c, i) => onCompleted(c, i,
                 activityFunc.Result == null ? default(TResult) : Values.Cast<TResult>(i.GetLocation(activityFunc.Result)))));
-        }
-
-        private ActivityInstance ScheduleDelegate(ActivityDelegate activityDelegate, Action<ActivityInstance> bind, CompletionCallback onCompleted)
-        {
-            if (activityDelegate == null)
-                throw new ArgumentNullException("activityDelegate");
-            return Instance.Runtime.Schedule(Instance, activityDelegate.Handler, bind,
-                onCompleted == null ? null : new Action<NativeActivityContext, ActivityInstance>((c, i) => onCompleted(c, i)));
         }
     }
 
@@ -456,17 +371,8 @@ namespace System.Activities
     [Serializable]
     public class InvalidWorkflowException : Exception
     {
-        public InvalidWorkflowException()
-        {
-        }
-
         public InvalidWorkflowException(string message)
             : base(message)
-        {
-        }
-
-        public InvalidWorkflowException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

@@ -27,29 +27,14 @@ namespace System.Activities
 
         public ArgumentDirection Direction { get; internal set; }
 
-        /// <summary>The expression giving (In) or receiving (Out) the value; null when unset.</summary>
-        public ActivityWithResult Expression
-        {
-            get { return expression; }
-        }
-
         /// <summary>The value in the instance of the activity that declared this argument.</summary>
         public object Get(ActivityContext context)
         {
-            if (context == null)
-                throw new ArgumentNullException("context");
             return context.Instance.GetArgument(this);
-        }
-
-        public T Get<T>(ActivityContext context)
-        {
-            return Values.Cast<T>(Get(context));
         }
 
         public void Set(ActivityContext context, object value)
         {
-            if (context == null)
-                throw new ArgumentNullException("context");
             context.Instance.SetArgument(this, value);
         }
 
@@ -92,25 +77,23 @@ namespace System.Activities
         public InArgument(Expression<Func<ActivityContext, T>> expression)
             : this()
         {
-            if (expression != null)
-                this.expression = new LambdaValue<T>(expression);
+            this.expression = new LambdaValue<T>(expression);
         }
 
         public InArgument(Variable variable)
             : this()
         {
-            if (variable != null)
-                expression = new LocationValue<T>(variable);
+            expression = new LocationValue<T>(variable);
         }
 
         public InArgument(DelegateArgument delegateArgument)
             : this()
         {
-            if (delegateArgument != null)
-                expression = new LocationValue<T>(delegateArgument);
+            expression = new LocationValue<T>(delegateArgument);
         }
 
-        public new Activity<T> Expression
+        /// <summary>The expression giving the value; null when unset.</summary>
+        public Activity<T> Expression
         {
             get { return (Activity<T>)expression; }
             set { expression = value; }
@@ -124,21 +107,6 @@ namespace System.Activities
         public void Set(ActivityContext context, T value)
         {
             base.Set(context, value);
-        }
-
-        public static InArgument<T> FromValue(T constValue)
-        {
-            return new InArgument<T>(constValue);
-        }
-
-        public static InArgument<T> FromExpression(Activity<T> expression)
-        {
-            return new InArgument<T>(expression);
-        }
-
-        public static InArgument<T> FromVariable(Variable variable)
-        {
-            return new InArgument<T>(variable);
         }
 
         public static InArgument<T> FromDelegateArgument(DelegateArgument delegateArgument)
@@ -186,28 +154,20 @@ namespace System.Activities
         public OutArgument(Variable variable)
             : this()
         {
-            if (variable != null)
-                expression = new LocationTarget<T>(variable);
+            expression = new LocationTarget<T>(variable);
         }
 
         public OutArgument(DelegateArgument delegateArgument)
             : this()
         {
-            if (delegateArgument != null)
-                expression = new LocationTarget<T>(delegateArgument);
+            expression = new LocationTarget<T>(delegateArgument);
         }
 
         /// <summary>Target given by a lambda whose body is assignable, e.g. ctx => box.Value.</summary>
         public OutArgument(Expression<Func<ActivityContext, T>> expression)
             : this()
         {
-            if (expression != null)
-                this.expression = new LambdaTarget<T>(expression);
-        }
-
-        public new T Get(ActivityContext context)
-        {
-            return Values.Cast<T>(base.Get(context));
+            this.expression = new LambdaTarget<T>(expression);
         }
 
         public void Set(ActivityContext context, T value)
@@ -215,24 +175,9 @@ namespace System.Activities
             base.Set(context, value);
         }
 
-        public static OutArgument<T> FromVariable(Variable variable)
-        {
-            return new OutArgument<T>(variable);
-        }
-
-        public static OutArgument<T> FromDelegateArgument(DelegateArgument delegateArgument)
-        {
-            return new OutArgument<T>(delegateArgument);
-        }
-
         public static implicit operator OutArgument<T>(Variable variable)
         {
             return new OutArgument<T>(variable);
-        }
-
-        public static implicit operator OutArgument<T>(DelegateArgument delegateArgument)
-        {
-            return new OutArgument<T>(delegateArgument);
         }
     }
 
@@ -248,10 +193,8 @@ namespace System.Activities
 
         public RuntimeArgument(string name, Type argumentType, ArgumentDirection direction, bool isRequired)
         {
-            if (string.IsNullOrEmpty(name))
-                throw new ArgumentNullException("name");
             Name = name;
-            Type = argumentType ?? throw new ArgumentNullException("argumentType");
+            Type = argumentType;
             Direction = direction;
             IsRequired = isRequired;
         }
@@ -264,28 +207,6 @@ namespace System.Activities
 
         /// <summary>A required argument without expression stops the workflow before it runs.</summary>
         public bool IsRequired { get; private set; }
-
-        public object Get(ActivityContext context)
-        {
-            return Bound().Get(context);
-        }
-
-        public T Get<T>(ActivityContext context)
-        {
-            return Bound().Get<T>(context);
-        }
-
-        public void Set(ActivityContext context, object value)
-        {
-            Bound().Set(context, value);
-        }
-
-        private Argument Bound()
-        {
-            if (BoundArgument == null)
-                throw new InvalidOperationException("Runtime argument '" + Name + "' is not bound to an argument.");
-            return BoundArgument;
-        }
     }
 
     /// <summary>A workflow variable; its value lives in the instance of the declaring activity.</summary>
@@ -297,32 +218,17 @@ namespace System.Activities
 
         public string Name { get; set; }
 
-        public Type Type
-        {
-            get { return TypeCore; }
-        }
-
-        /// <summary>Expression evaluated when the variable's scope starts.</summary>
-        public ActivityWithResult Default
-        {
-            get { return DefaultCore; }
-        }
-
         internal abstract Type TypeCore { get; }
 
         internal abstract ActivityWithResult DefaultCore { get; }
 
         public object Get(ActivityContext context)
         {
-            if (context == null)
-                throw new ArgumentNullException("context");
             return context.Instance.GetLocation(this);
         }
 
         public void Set(ActivityContext context, object value)
         {
-            if (context == null)
-                throw new ArgumentNullException("context");
             context.Instance.SetLocation(this, value);
         }
 
@@ -349,19 +255,14 @@ namespace System.Activities
             Default = new Literal<T>(defaultValue);
         }
 
-        public Variable(Expression<Func<ActivityContext, T>> defaultExpression)
-            : this(null, defaultExpression)
-        {
-        }
-
         public Variable(string name, Expression<Func<ActivityContext, T>> defaultExpression)
             : this(name)
         {
-            if (defaultExpression != null)
-                Default = new LambdaValue<T>(defaultExpression);
+            Default = new LambdaValue<T>(defaultExpression);
         }
 
-        public new Activity<T> Default { get; set; }
+        /// <summary>Expression evaluated when the variable's scope starts.</summary>
+        public Activity<T> Default { get; set; }
 
         internal override Type TypeCore
         {
@@ -397,8 +298,6 @@ namespace System.Activities
 
         public object Get(ActivityContext context)
         {
-            if (context == null)
-                throw new ArgumentNullException("context");
             return context.Instance.GetLocation(this);
         }
 
@@ -418,25 +317,9 @@ namespace System.Activities
 
     public sealed class DelegateInArgument<T> : DelegateInArgument
     {
-        public DelegateInArgument()
-        {
-        }
-
-        public DelegateInArgument(string name)
-        {
-            Name = name;
-        }
-
         public new T Get(ActivityContext context)
         {
             return Values.Cast<T>(base.Get(context));
-        }
-
-        public void Set(ActivityContext context, T value)
-        {
-            if (context == null)
-                throw new ArgumentNullException("context");
-            context.Instance.SetLocation(this, value);
         }
     }
 
@@ -450,26 +333,6 @@ namespace System.Activities
 
     public sealed class DelegateOutArgument<T> : DelegateOutArgument
     {
-        public DelegateOutArgument()
-        {
-        }
-
-        public DelegateOutArgument(string name)
-        {
-            Name = name;
-        }
-
-        public new T Get(ActivityContext context)
-        {
-            return Values.Cast<T>(base.Get(context));
-        }
-
-        public void Set(ActivityContext context, T value)
-        {
-            if (context == null)
-                throw new ArgumentNullException("context");
-            context.Instance.SetLocation(this, value);
-        }
     }
 
     /// <summary>A handler activity with delegate arguments, scheduled by its owner.</summary>
@@ -479,14 +342,7 @@ namespace System.Activities
         {
         }
 
-        public string DisplayName { get; set; }
-
         public Activity Handler { get; set; }
-
-        public override string ToString()
-        {
-            return DisplayName ?? GetType().Name;
-        }
     }
 
     public sealed class ActivityAction<T> : ActivityDelegate
@@ -596,16 +452,6 @@ namespace System.Activities
 
     internal abstract class ReferenceExpression<T> : ActivityWithResult, IReferenceExpression
     {
-        internal override Type ResultTypeCore
-        {
-            get { return typeof(T); }
-        }
-
-        internal override OutArgument ResultCore
-        {
-            get { return null; }
-        }
-
         public abstract void Assign(ActivityInstance scope, object value);
     }
 
