@@ -3,7 +3,6 @@
 using System.Activities.Hosting;
 using System.Activities.Validation;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 
@@ -13,7 +12,6 @@ namespace System.Activities
     {
         Executing,
         Closed,
-        Canceled,
         Faulted
     }
 
@@ -36,19 +34,11 @@ namespace System.Activities
             Activity = activity;
             Parent = parent;
             Scheduler = parent == null ? null : parent.Scheduler;
-            Id = runtime.NextId();
         }
 
         public Activity Activity { get; private set; }
 
-        public string Id { get; private set; }
-
         public ActivityInstanceState State { get; internal set; }
-
-        public bool IsCompleted
-        {
-            get { return State != ActivityInstanceState.Executing; }
-        }
 
         internal object ResultValue
         {
@@ -163,7 +153,6 @@ namespace System.Activities
     {
         private readonly IList<object> extensions;
         private readonly HashSet<Activity> cached = new HashSet<Activity>();
-        private int lastId;
         internal readonly Dictionary<Activity, Activity> Parents = new Dictionary<Activity, Activity>();
         internal readonly List<Activity> Tree = new List<Activity>();
         internal readonly List<ValidationError> MetadataErrors = new List<ValidationError>();
@@ -173,11 +162,6 @@ namespace System.Activities
         internal WorkflowRuntime(IList<object> extensions)
         {
             this.extensions = extensions;
-        }
-
-        internal string NextId()
-        {
-            return (++lastId).ToString(CultureInfo.InvariantCulture);
         }
 
         internal T GetExtension<T>() where T : class
@@ -420,8 +404,6 @@ namespace System.Activities
 
         public WorkflowInvoker(Activity workflow)
         {
-            if (workflow == null)
-                throw new ArgumentNullException("workflow");
             this.workflow = workflow;
         }
 
@@ -442,13 +424,6 @@ namespace System.Activities
         {
             return new WorkflowInvoker(workflow).Invoke();
         }
-
-        public static TResult Invoke<TResult>(Activity<TResult> workflow)
-        {
-            object result;
-            new WorkflowInvoker(workflow).Invoke().TryGetValue("Result", out result);
-            return Values.Cast<TResult>(result);
-        }
     }
 }
 
@@ -459,25 +434,16 @@ namespace System.Activities.Hosting
     /// <summary>The extensions a host gives a workflow.</summary>
     public class WorkflowInstanceExtensionManager
     {
-        private readonly List<Func<object>> providers = new List<Func<object>>();
+        private readonly List<object> singletons = new List<object>();
 
         public void Add(object singletonExtension)
         {
-            if (singletonExtension == null)
-                throw new ArgumentNullException("singletonExtension");
-            providers.Add(() => singletonExtension);
-        }
-
-        public void Add<T>(Func<T> extensionCreationFunction) where T : class
-        {
-            if (extensionCreationFunction == null)
-                throw new ArgumentNullException("extensionCreationFunction");
-            providers.Add(() => extensionCreationFunction());
+            singletons.Add(singletonExtension);
         }
 
         internal IList<object> Create()
         {
-            return providers.Select(p => p()).ToList();
+            return singletons.ToList();
         }
     }
 }

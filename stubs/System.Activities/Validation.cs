@@ -84,8 +84,6 @@ namespace System.Activities.Validation
             if (Assertion.Get(context))
                 return;
             var runtime = context.Instance.Runtime;
-            if (runtime.ValidationErrors == null)
-                throw new InvalidOperationException("AssertValidation runs only inside a Constraint.");
             runtime.ValidationErrors.Add(new ValidationError(Message.Get(context), IsWarning.Get(context), PropertyName.Get(context))
             {
                 Source = runtime.ValidationTarget
@@ -151,8 +149,6 @@ namespace System.Activities.Validation
         /// <summary>Caches the metadata of the tree, then runs every activity's constraints; collects, does not throw.</summary>
         public static ValidationResults Validate(Activity toValidate)
         {
-            if (toValidate == null)
-                throw new ArgumentNullException("toValidate");
             var runtime = new WorkflowRuntime(new object[0]);
             runtime.Walk(toValidate, null);
             return new ValidationResults(RunConstraints(runtime));
@@ -174,10 +170,9 @@ namespace System.Activities.Validation
                     catch (Exception e)
                     {
                         errors.Add(new ValidationError(string.Format("Constraint '{0}' failed on '{1}': {2}",
-                            constraint.DisplayName, activity.DisplayName, e.Message), false, null, e) { Source = activity });
+                            constraint.DisplayName, activity.DisplayName, e.Message), false, null) { Source = activity });
                     }
                 }
-            runtime.ValidationErrors = null;
             return errors;
         }
     }
@@ -187,40 +182,20 @@ namespace System.Activities.Validation
     {
         public ValidationResults(IList<ValidationError> allValidationErrors)
         {
-            var all = allValidationErrors ?? new ValidationError[0];
-            Errors = new ReadOnlyCollection<ValidationError>(all.Where(e => !e.IsWarning).ToList());
-            Warnings = new ReadOnlyCollection<ValidationError>(all.Where(e => e.IsWarning).ToList());
+            Errors = new ReadOnlyCollection<ValidationError>(allValidationErrors.Where(e => !e.IsWarning).ToList());
         }
 
         public ReadOnlyCollection<ValidationError> Errors { get; private set; }
-
-        public ReadOnlyCollection<ValidationError> Warnings { get; private set; }
     }
 
     /// <summary>One validation error or warning.</summary>
     public class ValidationError
     {
-        public ValidationError(string message)
-            : this(message, false)
-        {
-        }
-
-        public ValidationError(string message, bool isWarning)
-            : this(message, isWarning, string.Empty)
-        {
-        }
-
         public ValidationError(string message, bool isWarning, string propertyName)
-            : this(message, isWarning, propertyName, null)
-        {
-        }
-
-        public ValidationError(string message, bool isWarning, string propertyName, object sourceDetail)
         {
             Message = message;
             IsWarning = isWarning;
             PropertyName = propertyName;
-            SourceDetail = sourceDetail;
         }
 
         public string Message { get; internal set; }
@@ -231,8 +206,6 @@ namespace System.Activities.Validation
 
         /// <summary>The activity the error is about.</summary>
         public Activity Source { get; internal set; }
-
-        public object SourceDetail { get; private set; }
 
         public override string ToString()
         {
