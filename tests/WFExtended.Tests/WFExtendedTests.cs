@@ -86,6 +86,9 @@ namespace WFExtended.Tests
             var unknown = Validate(workflow);
             Assert.Equal("There is no Operation Contract Multiply", Assert.Single(unknown).Message);
             Assert.Equal("Operation", unknown[0].PropertyName);
+            // WorkflowInvoker runs the same constraints first and refuses to start.
+            var refused = Assert.Throws<InvalidWorkflowException>(() => WorkflowInvoker.Invoke(workflow));
+            Assert.Contains("There is no Operation Contract Multiply", refused.Message);
             // A corrected name is no longer reported on the next pass.
             invoker.OperationName = "Add";
             Assert.Empty(Validate(workflow));
