@@ -221,7 +221,7 @@ internal sealed class Call
 internal static class Program
 {
     // TwitterApi.exe [--port N] [--rate-limit L] [--rate-window SECONDS]: prints the base address
-    // (http://127.0.0.1:N/1.1/) and serves until Enter or until killed.
+    // (http://127.0.0.1:N/1.1/) and serves until killed.
     static int Main(string[] args)
     {
         int port = 8780, limit = 180, window = 900;
@@ -237,7 +237,7 @@ internal static class Program
         {
             Console.WriteLine(server.BaseAddress);
             Console.Out.Flush();
-            if (Console.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
+            Thread.Sleep(Timeout.Infinite);
         }
         return 0;
     }
