@@ -186,8 +186,11 @@ namespace WFExtended.Twitter.Activities
                       {
                           // The whole response body is buffered in memory before upload. An HTTP
                           // error status surfaces as the WebException from GetResponse, not as
-                          // NotFoundException.
-                          WebRequest.Create(mediaUri.ToString()).GetResponse().GetResponseStream().CopyTo(stream);
+                          // NotFoundException. The response is disposed so its connection is freed.
+                          using (WebResponse response = WebRequest.Create(mediaUri.ToString()).GetResponse())
+                          {
+                              response.GetResponseStream().CopyTo(stream);
+                          }
 
                           return stream.ToArray();
                           
