@@ -133,10 +133,10 @@ namespace WFExtended.Activities
             RuntimeArgument arg;
             // Each parameter becomes an input argument named by its dictionary key, which is also
             // the name the operation check compares against the contract.
-            foreach (var a in Parameters)
+            foreach (var parameter in Parameters)
             {
-                arg = new RuntimeArgument(a.Key, a.Value.ArgumentType, ArgumentDirection.In);
-                metadata.Bind(a.Value, arg);
+                arg = new RuntimeArgument(parameter.Key, parameter.Value.ArgumentType, ArgumentDirection.In);
+                metadata.Bind(parameter.Value, arg);
                 metadata.AddArgument(arg);
             }
 

@@ -39,17 +39,17 @@ namespace WFExtended.Twitter.Activities
 		{
 			// The last constructor argument marks it required; keep it in step with the
 			// RequiredArgument attribute on the property.
-			RuntimeArgument r1 = new RuntimeArgument("Username", typeof(String), ArgumentDirection.In, true);
-			metadata.Bind(Username, r1);
-			metadata.AddArgument(r1);
+			RuntimeArgument usernameArgument = new RuntimeArgument("Username", typeof(String), ArgumentDirection.In, true);
+			metadata.Bind(Username, usernameArgument);
+			metadata.AddArgument(usernameArgument);
 
-			RuntimeArgument r2 = new RuntimeArgument("IncludeEntities", typeof(Boolean), ArgumentDirection.In, true);
-			metadata.Bind(IncludeEntities, r2);
-			metadata.AddArgument(r2);
+			RuntimeArgument includeEntitiesArgument = new RuntimeArgument("IncludeEntities", typeof(Boolean), ArgumentDirection.In, true);
+			metadata.Bind(IncludeEntities, includeEntitiesArgument);
+			metadata.AddArgument(includeEntitiesArgument);
 
-			RuntimeArgument r3 = new RuntimeArgument("SkipStatus", typeof(Boolean), ArgumentDirection.In, true);
-			metadata.Bind(SkipStatus, r3);
-			metadata.AddArgument(r3);
+			RuntimeArgument skipStatusArgument = new RuntimeArgument("SkipStatus", typeof(Boolean), ArgumentDirection.In, true);
+			metadata.Bind(SkipStatus, skipStatusArgument);
+			metadata.AddArgument(skipStatusArgument);
 
 			base.CacheMetadata(metadata);
 		}

@@ -60,29 +60,29 @@ namespace WFExtended.Twitter.Activities
 		{
 			// Only Count and IncludeEntities are registered as required; the other four may stay
 			// unbound.
-			RuntimeArgument r1 = new RuntimeArgument("UserID", typeof(String), ArgumentDirection.In, false);
-			metadata.Bind(UserID, r1);
-			metadata.AddArgument(r1);
+			RuntimeArgument userIDArgument = new RuntimeArgument("UserID", typeof(String), ArgumentDirection.In, false);
+			metadata.Bind(UserID, userIDArgument);
+			metadata.AddArgument(userIDArgument);
 
-			RuntimeArgument r2 = new RuntimeArgument("Username", typeof(String), ArgumentDirection.In, false);
-			metadata.Bind(Username, r2);
-			metadata.AddArgument(r2);
+			RuntimeArgument usernameArgument = new RuntimeArgument("Username", typeof(String), ArgumentDirection.In, false);
+			metadata.Bind(Username, usernameArgument);
+			metadata.AddArgument(usernameArgument);
 
-			RuntimeArgument r3 = new RuntimeArgument("Count", typeof(Int32), ArgumentDirection.In, true);
-			metadata.Bind(Count, r3);
-			metadata.AddArgument(r3);
+			RuntimeArgument countArgument = new RuntimeArgument("Count", typeof(Int32), ArgumentDirection.In, true);
+			metadata.Bind(Count, countArgument);
+			metadata.AddArgument(countArgument);
 
-			RuntimeArgument r4 = new RuntimeArgument("SinceID", typeof(string), ArgumentDirection.In, false);
-			metadata.Bind(SinceID, r4);
-			metadata.AddArgument(r4);
+			RuntimeArgument sinceIDArgument = new RuntimeArgument("SinceID", typeof(string), ArgumentDirection.In, false);
+			metadata.Bind(SinceID, sinceIDArgument);
+			metadata.AddArgument(sinceIDArgument);
 
-			RuntimeArgument r5 = new RuntimeArgument("MaxID", typeof(string), ArgumentDirection.In, false);
-			metadata.Bind(MaxID, r5);
-			metadata.AddArgument(r5);
+			RuntimeArgument maxIDArgument = new RuntimeArgument("MaxID", typeof(string), ArgumentDirection.In, false);
+			metadata.Bind(MaxID, maxIDArgument);
+			metadata.AddArgument(maxIDArgument);
 
-			RuntimeArgument r6 = new RuntimeArgument("IncludeEntities", typeof(bool), ArgumentDirection.In, true);
-			metadata.Bind(IncludeEntities, r6);
-			metadata.AddArgument(r6);
+			RuntimeArgument includeEntitiesArgument = new RuntimeArgument("IncludeEntities", typeof(bool), ArgumentDirection.In, true);
+			metadata.Bind(IncludeEntities, includeEntitiesArgument);
+			metadata.AddArgument(includeEntitiesArgument);
 
 			base.CacheMetadata(metadata);
 		}

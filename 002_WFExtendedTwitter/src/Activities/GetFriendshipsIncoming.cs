@@ -32,9 +32,9 @@ namespace WFExtended.Twitter.Activities
 
 		protected override void CacheMetadata(NativeActivityMetadata metadata)
 		{
-			RuntimeArgument arg_source = new RuntimeArgument("Cursor", typeof(long), ArgumentDirection.In, true);
-			metadata.Bind(Cursor, arg_source);
-			metadata.AddArgument(arg_source);
+			RuntimeArgument arg_cursor = new RuntimeArgument("Cursor", typeof(long), ArgumentDirection.In, true);
+			metadata.Bind(Cursor, arg_cursor);
+			metadata.AddArgument(arg_cursor);
 
 			base.CacheMetadata(metadata);
 		}

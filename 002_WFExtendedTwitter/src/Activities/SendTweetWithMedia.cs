@@ -93,9 +93,9 @@ namespace WFExtended.Twitter.Activities
             metadata.Bind(MediaName, mediaNameArg);
             metadata.AddArgument(mediaNameArg);
 
-            RuntimeArgument ReplyToStatusIDArg = new RuntimeArgument("InReplyToStatusID", typeof(String), ArgumentDirection.In, false);
-            metadata.Bind(InReplyToStatusID, ReplyToStatusIDArg);
-            metadata.AddArgument(ReplyToStatusIDArg);
+            RuntimeArgument inReplyToStatusIDArg = new RuntimeArgument("InReplyToStatusID", typeof(String), ArgumentDirection.In, false);
+            metadata.Bind(InReplyToStatusID, inReplyToStatusIDArg);
+            metadata.AddArgument(inReplyToStatusIDArg);
 
             RuntimeArgument latitudeArg = new RuntimeArgument("Latitude", typeof(String), ArgumentDirection.In, false);
             metadata.Bind(Latitude, latitudeArg);

@@ -26,7 +26,7 @@ namespace WFExtended.Twitter.Activities
 
 			// Both values are read from the TwitterExtension when the catch handler starts. The
 			// host must register that extension, or the handler itself fails.
-			var enableRateLimit = new Variable<bool>("enableRateLimitAutoRetry", c => c.GetExtension<TwitterExtension>().EnableRateLimitAutoRetry);
+			var enableRateLimitAutoRetry = new Variable<bool>("enableRateLimitAutoRetry", c => c.GetExtension<TwitterExtension>().EnableRateLimitAutoRetry);
 			var rateLimitDelay = new Variable<TimeSpan>("rateLimitAutoRetryDelay", c => c.GetExtension<TwitterExtension>().RateLimitAutoRetryDelay);
 
 			_invokercatches.Add((Catch) new Catch<RateLimitException>
@@ -37,12 +37,12 @@ namespace WFExtended.Twitter.Activities
 					{
 						Variables =
 						{
-							enableRateLimit,
+							enableRateLimitAutoRetry,
 							rateLimitDelay
 						},
 						Activities =
 						{
-							new If(enableRateLimit)
+							new If(enableRateLimitAutoRetry)
 							{
 								// After the delay the exception counts as handled and is not
 								// rethrown.
