@@ -69,10 +69,9 @@ namespace WFExtended.Activities
             if (headers == null)
                 headers = new List<AddressHeader>();
             // The contract description comes from T, so T must be a service contract type.
-            ServiceEndpoint serviceEndpoint = new ServiceEndpoint(ContractDescription.GetContract(typeof(T)),
+            return new ServiceEndpoint(ContractDescription.GetContract(typeof(T)),
                 Binding.Get(context),
                 new EndpointAddress(Uri.Get(context), Identity.Get(context), headers.ToArray()));
-            return serviceEndpoint;
         }
     }
 }

@@ -29,7 +29,7 @@ namespace WFExtended.Twitter.Activities
 			var enableRateLimitAutoRetry = new Variable<bool>("enableRateLimitAutoRetry", c => c.GetExtension<TwitterExtension>().EnableRateLimitAutoRetry);
 			var rateLimitDelay = new Variable<TimeSpan>("rateLimitAutoRetryDelay", c => c.GetExtension<TwitterExtension>().RateLimitAutoRetryDelay);
 
-			_invokercatches.Add((Catch) new Catch<RateLimitException>
+			_invokercatches.Add(new Catch<RateLimitException>
 			{
 				Action = new ActivityAction<RateLimitException>
 				{
