@@ -16,7 +16,7 @@ namespace WFExtended.Twitter
 
 
         /// <summary>
-        /// Set by the observer to the request URI path, for example "/users/show/:id".
+        /// Set by the observer to the request URI path, for example "/1.1/users/show.json".
         /// </summary>
         public string Resource { get; set; }
 

@@ -18,8 +18,8 @@ namespace WFExtended.Twitter.Activities
         public GetTrendLocations()
             : base("GetTrendLocations")
         {
-            // Both arguments start out non-null with no expression, so the operation choice and
-            // the Expression checks can read them without a null test.
+            // Both arguments start out non-null with no expression, so the Expression check in
+            // Execute can read them without a null test.
             this.Latitude = new InArgument<string>();
             this.Longitude = new InArgument<string>();
         }

@@ -16,8 +16,8 @@ namespace WFExtended.Twitter.Activities.Designers
         public GetPlaceDeisgner()
         {
             InitializeComponent();
-            // GeoDesigner.bmp is shared with three other place designers, so editing it changes
-            // all four icons.
+            // GeoDesigner.bmp is shared with four other place designers, so editing it changes
+            // all five icons.
             this.Icon = new DrawingBrush(ResourceHelper.GetImageDrawingFromResource(this.GetType(), @"Resources/GeoDesigner.bmp"));
         }
     }

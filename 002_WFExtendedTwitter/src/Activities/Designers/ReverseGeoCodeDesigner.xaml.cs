@@ -16,7 +16,7 @@ namespace WFExtended.Twitter.Activities.Designers
         public ReverseGeoCodeDesigner()
         {
             InitializeComponent();
-            // GeoDesigner.bmp is shared by four place designers, so editing it changes every one
+            // GeoDesigner.bmp is shared by five place designers, so editing it changes every one
             // of their icons.
             this.Icon = new DrawingBrush(ResourceHelper.GetImageDrawingFromResource(this.GetType(), @"Resources/GeoDesigner.bmp"));
         }

@@ -15,8 +15,8 @@ namespace WFExtended.Twitter.Activities.Designers
         public SavedSearchIDDesigner()
         {
             InitializeComponent();
-            // Shares SavedSearchDesigner.bmp with SavedSearchesDesigner, so replacing the bitmap
-            // changes both designer icons.
+            // Shares SavedSearchDesigner.bmp with SavedSearchesDesigner and AddSavedSearchDesigner,
+            // so replacing the bitmap changes all three designer icons.
             this.Icon = new DrawingBrush(ResourceHelper.GetImageDrawingFromResource(this.GetType(), @"Resources/SavedSearchDesigner.bmp"));
         }
     }
